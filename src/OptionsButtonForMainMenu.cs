@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class OptionsButtonForMainMenu : MonoBehaviour
+{
+    private void Start()
+    {
+        var button = GetComponent<Button>();
+        // The options menu is looked up on every click, not cached.
+        button.onClick.AddListener(kullu);
+    }
+
+    private void kullu()
+    {
+        FindObjectOfType<PauseMenuScript>().OptionsToggle();
+    }
+
+    private void Update()
+    {
+    }
+}

@@ -1,0 +1,57 @@
+using UnityEngine;
+
+
+namespace TMPro.Examples
+{
+    /// <summary>
+    /// Spawns NumberOfNPC "@" labels stacked at the origin. SpawnType 0 uses TextMeshPro; any other
+    /// value uses legacy TextMesh.
+    /// </summary>
+    public class Benchmark03 : MonoBehaviour
+    {
+        public int SpawnType;
+        public int NumberOfNPC = 12;
+        public Font TheFont;
+
+
+        void Awake()
+        {
+        }
+
+        // Use this for initialization 
+        void Start()
+        {
+            for (int i = 0; i < NumberOfNPC; i++)
+            {
+                if (SpawnType == 0)
+                {
+                    GameObject go = new GameObject();
+                    go.transform.position = new Vector3(0, 0, 0);
+
+                    TextMeshPro textMeshPro = go.AddComponent<TextMeshPro>();
+
+                    textMeshPro.alignment = TextAlignmentOptions.Center;
+                    textMeshPro.fontSize = 96;
+                    textMeshPro.text = "@";
+                    textMeshPro.color = new Color32(255, 255, 0, 255);
+                }
+                else
+                {
+                    GameObject go = new GameObject();
+                    go.transform.position = new Vector3(0, 0, 0);
+
+                    TextMesh textMesh = go.AddComponent<TextMesh>();
+                    // TextMesh renders with its font's material, so the renderer gets TheFont's
+                    // material. TheFont must be assigned for this branch.
+                    textMesh.GetComponent<Renderer>().sharedMaterial = TheFont.material;
+                    textMesh.font = TheFont;
+                    textMesh.anchor = TextAnchor.MiddleCenter;
+                    textMesh.fontSize = 96;
+                    textMesh.color = new Color32(255, 255, 0, 255);
+                    textMesh.text = "@";
+                }
+            }
+        }
+
+    }
+}
