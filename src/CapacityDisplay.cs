@@ -55,8 +55,7 @@ public class CapacityDisplay : MonoBehaviour
     public void IncreaseCapacity()
     {
         damageTaken++;
-        // shake is never assigned in this class, so Append relies on it being created somewhere
-        // else.
+        shake = DOTween.Sequence();
         shake.Append(this.GetComponent<RectTransform>().DOShakeAnchorPos(1.25f, 10f, 10, 50, false, true));
         if(damageTaken < maxDamage)
         {

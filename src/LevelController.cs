@@ -381,6 +381,7 @@ public class LevelController : MonoBehaviour
     dreadCanvas.GetComponent<Animator>().SetTrigger("exit");
     levelTimer.GetComponent<Animator>().SetTrigger("exit");
 
+    cutscene = DOTween.Sequence();
     cutscene.
         Append(
             mainCamera.

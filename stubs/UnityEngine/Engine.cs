@@ -180,10 +180,12 @@ namespace UnityEngine
         internal static void Log(Exception e) =>
             Debug.Log(e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n').FirstOrDefault()?.Trim());
 
-        internal static void SendMessage(GameObject g, string message, object argument = null)
+        internal static bool SendMessage(GameObject g, string message, object argument = null)
         {
+            bool received = false;
             foreach (var b in g.components.OfType<MonoBehaviour>().ToList())
-                if (!b.destroyed) Send(b, message, argument);
+                if (!b.destroyed) received |= Send(b, message, argument);
+            return received;
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)

@@ -120,12 +120,21 @@ namespace UnityEngine
             return default;
         }
 
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            if (!Engine.SendMessage(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
         public static GameObject FindGameObjectWithTag(string tag) =>
             Engine.SceneObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
     }
 
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
     public class Component : Object
     {
+        public void SendMessage(string methodName, object value, SendMessageOptions options) => gameObject.SendMessage(methodName, value, options);
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public string tag { get => gameObject.tag; set => gameObject.tag = value; }
