@@ -126,10 +126,13 @@ namespace UnityEngine
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         readonly List<(AnimationClip clip, string parameter, bool trigger)> bindings = new List<(AnimationClip, string, bool)>();
         AnimationClip current;
-        bool once;
+        bool once, entered;
         float clipTime, fired;
 
-        /// <summary>Host side: parameter null binds the default clip.</summary>
+        /// <summary>
+        /// Host side: parameter null binds the default clip, or with trigger the entry clip that
+        /// plays once first.
+        /// </summary>
         public void Bind(AnimationClip clip, string parameter = null, bool trigger = false) => bindings.Add((clip, parameter, trigger));
 
         public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
@@ -154,6 +157,12 @@ namespace UnityEngine
         internal void Advance()
         {
             if (!enabled) return;
+            if (!entered)
+            {
+                entered = true;
+                var entry = bindings.FirstOrDefault(b => b.trigger && b.parameter == null);
+                if (entry.clip != null) Begin(entry.clip, true);
+            }
             if (!once)
             {
                 var loop = bindings.FirstOrDefault(b => !b.trigger && (b.parameter == null || GetBool(b.parameter)));
@@ -291,6 +300,9 @@ namespace UnityEngine
             Math.Abs(Center.x - other.Center.x) < (size.x + other.size.x) / 2 &&
             Math.Abs(Center.y - other.Center.y) < (size.y + other.size.y) / 2;
     }
+
+    /// <summary>A collider on a child without a body of its own reports to the body's object too.</summary>
+    public class Rigidbody2D : Component { }
 
     public class BoxCollider2D : Collider2D { }
     public class CapsuleCollider2D : Collider2D { }

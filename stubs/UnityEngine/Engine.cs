@@ -364,8 +364,15 @@ namespace UnityEngine
 
         static void Touch((Collider2D a, Collider2D b) pair, string message)
         {
-            SendMessage(pair.a.gameObject, message, pair.b);
-            SendMessage(pair.b.gameObject, message, pair.a);
+            Report(pair.a, message, pair.b);
+            Report(pair.b, message, pair.a);
+        }
+
+        static void Report(Collider2D collider, string message, Collider2D other)
+        {
+            SendMessage(collider.gameObject, message, other);
+            var body = collider.GetComponentInParent<Rigidbody2D>();
+            if (body && body.gameObject != collider.gameObject) SendMessage(body.gameObject, message, other);
         }
 
         static void Mouse()

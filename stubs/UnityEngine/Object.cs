@@ -107,11 +107,12 @@ namespace UnityEngine
             return c;
         }
 
-        public T GetComponent<T>() => (T)(object)components.FirstOrDefault(c => c is T && !c.destroyed);
-        public T[] GetComponents<T>() => components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray();
+        public T GetComponent<T>() => (T)(object)components.FirstOrDefault(c => c is T);
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
+        /// <summary>The object itself is searched whether active or not, its children only while active.</summary>
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
-            transform.Hierarchy().Where(t => includeInactive || t.gameObject.activeInHierarchy)
+            transform.Hierarchy().Where(t => includeInactive || t == transform || t.gameObject.activeInHierarchy)
                 .SelectMany(t => t.gameObject.GetComponents<T>()).ToArray();
         public T GetComponentInParent<T>()
         {
