@@ -27,6 +27,7 @@ public static class Player
         Scenes.Register();
         SceneManager.LoadScene(buildIndex);
         Engine.Frame();
+        Engine.Frame();
         string line;
         while (!Application.quitting && (line = input.ReadLine()) != null)
         {
@@ -39,6 +40,11 @@ public static class Player
             catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
             {
                 Console.WriteLine("error: " + e.Message);
+            }
+            catch (Exception e)
+            {
+                // A script's exception in a UI handler is logged, as the engine does.
+                Console.WriteLine(e.GetType().Name + ": " + e.Message);
             }
         }
     }
@@ -115,9 +121,12 @@ public static class Player
         Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(Number(words[1]), Number(words[2])));
     }
 
+    /// <summary>The active object of that name, on no hidden canvas.</summary>
     static T Named<T>(string name) where T : Component =>
-        UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.name == name)
+        UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.name == name && Shown(c.transform))
         ?? throw new ArgumentException("no active " + typeof(T).Name + " named " + name);
+
+    static bool Shown(Transform t) => t == null || (!(t.GetComponent<Canvas>() is Canvas c && !c.enabled) && Shown(t.parent));
 
     static void Look()
     {

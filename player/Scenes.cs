@@ -88,6 +88,7 @@ static partial class Scenes
         fade.Anim();
         var select = Obj("Level select", active: false);
         select.Anim();
+        select.AddComponent<LvlSelectScript>();
         var main = Obj("Main menu").Add<MainMenu>("levelSelect", select, "fadeOut", fade);
         for (int level = 1; level <= 17; level++)
         {
