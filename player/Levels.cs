@@ -13,6 +13,7 @@ class LevelSpec
     public string[] heroes = { "Knight", "Dwarf" };
     public string[] specials = { };
     public (float time, int rounds, int perRound, int lanes, string flag)[] waves;
+    public int dread = 100;
     public bool story, bridge, gifts;
 }
 
@@ -21,28 +22,28 @@ static partial class Scenes
     static readonly Dictionary<int, LevelSpec> levels = new Dictionary<int, LevelSpec>
     {
         [5] = new LevelSpec { waves = new[] { (10f, 2, 1, 2, (string)null), (25f, 2, 1, 2, null), (40f, 1, 2, 2, null) } },
-        [6] = new LevelSpec { units = new[] { "Altar", "Skelly", "Meat wall" }, specials = new[] { "Shield knight" },
+        [6] = new LevelSpec { dread = 150, units = new[] { "Altar", "Skelly", "Meat wall" }, specials = new[] { "Shield knight" },
             waves = new[] { (10f, 2, 2, 5, (string)null), (30f, 3, 2, 5, "specialWave") } },
-        [7] = new LevelSpec { units = new[] { "Altar", "Skelly", "Dark wizard" }, specials = new[] { "Archer", "Shield knight" },
+        [7] = new LevelSpec { dread = 200, units = new[] { "Altar", "Skelly", "Dark wizard" }, specials = new[] { "Archer", "Shield knight" },
             waves = new[] { (10f, 2, 2, 5, (string)null), (30f, 3, 3, 5, "specialWave") } },
-        [8] = new LevelSpec { units = new[] { "Altar", "Skelly", "Dark wizard", "Charmer" }, specials = new[] { "Graverobber" },
+        [8] = new LevelSpec { dread = 200, units = new[] { "Altar", "Skelly", "Dark wizard", "Charmer" }, specials = new[] { "Graverobber" },
             waves = new[] { (10f, 2, 2, 5, (string)null), (30f, 3, 3, 5, "specialWave") } },
-        [9] = new LevelSpec { units = new[] { "Altar", "Skelly", "Iron maiden", "Meat wall" }, specials = new[] { "Big boi" },
+        [9] = new LevelSpec { dread = 250, units = new[] { "Altar", "Skelly", "Iron maiden", "Meat wall" }, specials = new[] { "Big boi" },
+            waves = new[] { (10f, 2, 1, 1, (string)null), (30f, 3, 3, 5, "specialWave") } },
+        [10] = new LevelSpec { dread = 200, units = new[] { "Altar", "Skelly", "Dark wizard" }, specials = new[] { "Enemy wizard" }, story = true,
             waves = new[] { (10f, 2, 2, 5, (string)null), (30f, 3, 3, 5, "specialWave") } },
-        [10] = new LevelSpec { units = new[] { "Altar", "Skelly", "Dark wizard" }, specials = new[] { "Enemy wizard" }, story = true,
-            waves = new[] { (10f, 2, 2, 5, (string)null), (30f, 3, 3, 5, "specialWave") } },
-        [11] = new LevelSpec { units = new[] { "Altar", "Skelly", "Dark wizard", "Meat wall" }, specials = new[] { "Graverobber", "Archer" },
-            bridge = true, waves = new[] { (10f, 2, 2, 5, (string)null), (30f, 3, 3, 5, "specialWave") } },
-        [12] = new LevelSpec { units = new[] { "Altar", "Enhanced altar", "Skelly" }, gifts = true,
+        [11] = new LevelSpec { dread = 250, units = new[] { "Altar", "Skelly", "Dark wizard", "Meat wall" }, specials = new[] { "Graverobber", "Archer" },
+            bridge = true, waves = new[] { (10f, 1, 1, 1, "onlyWizards"), (20f, 1, 1, 1, "onlyGraveRobs"), (30f, 2, 1, 1, (string)null), (40f, 3, 3, 5, "specialWave") } },
+        [12] = new LevelSpec { dread = 150, units = new[] { "Altar", "Enhanced altar", "Skelly" }, gifts = true,
             waves = new[] { (10f, 3, 2, 5, (string)null), (30f, 3, 3, 5, null) } },
-        [13] = new LevelSpec { units = new[] { "Altar", "Enhanced altar", "Skelly", "Dark wizard", "Charmer", "Iron maiden", "Meat wall" },
+        [13] = new LevelSpec { dread = 600, units = new[] { "Altar", "Enhanced altar", "Skelly", "Dark wizard", "Charmer", "Iron maiden", "Meat wall" },
             specials = new[] { "Shield knight", "Archer", "Graverobber", "Big boi", "Enemy wizard" },
             waves = new[] { (10f, 3, 2, 5, "specialWave"), (35f, 4, 3, 5, "specialWave") } },
-        [14] = new LevelSpec { units = new[] { "Altar", "Skelly", "Dark wizard", "Charmer" },
-            waves = new[] { (10f, 1, 3, 5, "onlyDwarves"), (20f, 1, 2, 5, "onlyElves"), (30f, 1, 2, 5, "onlyGraveRobs"), (40f, 1, 1, 5, "onlyBigBoys"), (50f, 1, 1, 5, "onlyWizards") } },
-        [15] = new LevelSpec { units = new[] { "Altar", "Enhanced altar", "Skelly", "Dark wizard", "Iron maiden" },
+        [14] = new LevelSpec { dread = 300, units = new[] { "Altar", "Skelly", "Dark wizard", "Charmer" },
+            waves = new[] { (10f, 1, 2, 1, "onlyDwarves"), (20f, 1, 1, 1, "onlyElves"), (30f, 1, 1, 1, "onlyGraveRobs"), (40f, 1, 1, 1, "onlyBigBoys"), (50f, 1, 1, 1, "onlyWizards") } },
+        [15] = new LevelSpec { dread = 400, units = new[] { "Altar", "Enhanced altar", "Skelly", "Dark wizard", "Iron maiden" },
             specials = new[] { "Big boi", "Archer" }, waves = new[] { (10f, 3, 3, 5, "specialWave"), (40f, 4, 3, 5, "specialWave") } },
-        [16] = new LevelSpec { units = new[] { "Altar", "Enhanced altar", "Skelly", "Dark wizard", "Charmer", "Meat wall" },
+        [16] = new LevelSpec { dread = 500, units = new[] { "Altar", "Enhanced altar", "Skelly", "Dark wizard", "Charmer", "Meat wall" },
             specials = new[] { "Graverobber", "Enemy wizard", "Shield knight" }, waves = new[] { (10f, 4, 3, 5, "specialWave"), (45f, 4, 4, 5, "specialWave") } },
     };
 
@@ -75,10 +76,12 @@ static partial class Scenes
         var buttons = Obj("Buttons", active: false);
         var texts = Obj("Button texts", active: false);
         var dreadCanvas = Obj("Dread canvas", active: false);
-        var dread = Text(dreadCanvas, "Dread", "", 0.2f, 4.4f).gameObject.Add<DreadDisplay>(
+        var dread = Text(dreadCanvas, "Dread", "", 0.2f, 4.4f).gameObject.Add<DreadDisplay>("dread", spec.dread,
             "ogColor", new Color32(255, 255, 255, 255), "flashColor", new Color32(200, 0, 0, 255));
         var timer = Obj("Timer", null, 8, 4.6f, false);
         timer.AddComponent<Slider>();
+        timer.Box(1.5f, 0.3f);
+        timer.Add<TooltipDescription>("description", "The heroes' march: once it is full the last wave is out.", "tooltipOffset", new Vector2(0, -0.8f));
         timer.Add<GameTimer>("anim", timer.Anim());
         foreach (var canvas in new[] { buttons, texts, dreadCanvas }) canvas.Anim();
         var sign = Obj("Level sign", active: false);
@@ -125,13 +128,17 @@ static partial class Scenes
 
         Obj("Breach", null, -0.5f, 1.9f).Box(0.6f, 4).gameObject.AddComponent<EnemyGotThroughTrigger>();
         Obj("Projectile sweeper", null, 10.4f, 1.9f).Box(0.5f, 6).gameObject.AddComponent<DestroyProjectiles>();
-        Hearts();
+        Hearts().Add<Tooltipper>("description", "Lose all three hearts and the dungeon falls.", "offset", new Vector2(0, -0.8f));
         Tactics();
         var tooltips = Obj("Tooltips");
         var tooltip = Obj("Tooltip", tooltips, active: false);
         tooltip.Anim();
         Text(tooltip, "Tooltip text");
         tooltips.Add<TooltipScript>("tooltip", tooltip);
+        if (index == 16)
+            buttons.GetComponentsInChildren<DefenderButton>(true)[0].gameObject.Add<ChangeHoverScript>("tooltip", tooltip,
+                "description1", "Altars raise dread.", "description2", "Still altars.", "description3", "Yes, altars.",
+                "description4", "Altars, again.", "description5", "You like altars.", "description6", "Place one already.");
 
         if (spec.story) StoryReactions(speaker);
         if (spec.bridge) Bridge();
@@ -162,10 +169,11 @@ static partial class Scenes
             "description", unit.name + " costs " + unit.GetDreadCost() + " dread.", "tooltipOffset", new Vector2(0, -1.2f));
     }
 
-    static void Hearts()
+    static GameObject Hearts()
     {
         var hearts = Obj("Hearts", null, 8.5f, 4.4f);
         hearts.AddComponent<RectTransform>();
+        hearts.Box(1.2f, 0.4f);
         var animators = new Animator[3];
         var images = new Image[3];
         for (int i = 0; i < 3; i++)
@@ -177,6 +185,7 @@ static partial class Scenes
         }
         hearts.Add<CapacityDisplay>("maxDamage", 3, "heart1", animators[0], "heart2", animators[1], "heart3", animators[2],
             "h1", images[0], "h2", images[1], "h3", images[2], "pixelPerfect", Material("pixel perfect"), "flashRed", Material("flash red"));
+        return hearts;
     }
 
     static void Tactics()
@@ -235,7 +244,7 @@ static partial class Scenes
     static void Bridge()
     {
         Obj("Hole mask").tag = "holemask";
-        foreach (var (x, y) in new[] { (4f, 1.3f), (5f, 2.5f) })
+        foreach (var (x, y) in new[] { (5f, 0.7f), (4f, 2.5f) })
         {
             var hole = Obj("Hole", null, x, y);
             hole.Box(0.9f, 0.5f);

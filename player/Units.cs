@@ -63,9 +63,9 @@ class Units
         dwarf.Add<Dwarf>("spawnSound", "dwarfspawn");
         Strikes(dwarf, 20);
 
-        var archer = Attacker("Archer", 0f, 75);
+        var archer = Attacker("Archer", 0f, 110);
         var arrow = Prefab("Arrow");
-        arrow.Box(0.3f, 0.2f).enabled = false;
+        arrow.Box(0.3f, 0.3f).enabled = false;
         arrow.Anim();
         arrow.Add<ArcedProjectile>("targets", new Vector2[4], "damage", 20, "shatterParticle", Effect("arrow shatter"));
         archer.Add<Archer>("FireProjectile", arrow, "ProjectileSpawnPosition", Obj("bow", archer, -0.2f, 0.2f).transform,
@@ -110,7 +110,7 @@ class Units
     {
         var g = Prefab(name);
         g.tag = "Defender";
-        g.Box(0.7f, 0.5f);
+        g.Box(0.7f, 0.6f);
         var sprite = Obj("sprite", g);
         Flasher(sprite);
         var shadow = Obj("shadow", g);

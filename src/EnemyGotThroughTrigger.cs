@@ -7,8 +7,8 @@ public class EnemyGotThroughTrigger : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        // A shield that gets through counts once and destroys its parent object, which the shield
-        // must have.
+        // A shield that gets through counts once and destroys the wizard still holding it, or
+        // itself once fired.
         if (collision.tag == "shield")
         {
             GameObject magicShield = collision.gameObject;
@@ -16,7 +16,7 @@ public class EnemyGotThroughTrigger : MonoBehaviour
             if (FindObjectOfType<CapacityDisplay>())
             {
                 FindObjectOfType<CapacityDisplay>().IncreaseCapacity();
-                Destroy(magicShield.transform.parent.gameObject);
+                Destroy(magicShield.transform.parent ? magicShield.transform.parent.gameObject : magicShield);
             }
         }
 

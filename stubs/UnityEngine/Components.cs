@@ -165,7 +165,8 @@ namespace UnityEngine
             }
             if (!once)
             {
-                var loop = bindings.FirstOrDefault(b => !b.trigger && (b.parameter == null || GetBool(b.parameter)));
+                var loop = bindings.FirstOrDefault(b => !b.trigger && b.parameter != null && GetBool(b.parameter));
+                if (loop.clip == null) loop = bindings.FirstOrDefault(b => !b.trigger && b.parameter == null);
                 if (loop.clip != current) Begin(loop.clip, false);
             }
             if (current == null) return;

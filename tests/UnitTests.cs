@@ -1,0 +1,109 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using static Game;
+
+public class UnitTests
+{
+    static object Field(object target, string name) =>
+        target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+
+    [Fact]
+    public void ShootersFireInTheirLaneAndHeroesStrikeArrowsAndJump()
+    {
+        // Level 14 sends two dwarves, then an archer, along the bottom lane.
+        string log = Play(14, Intro + "key Alpha1\nclick 7 0.7\nkey Alpha3\nclick 2 0.7\nkey Alpha2\nclick 3 1.3\nwait 21\n");
+        var level = All<LevelController>()[0];
+        Assert.Contains("sound: defhit", log);
+        Assert.True(All<Altar>().Length == 0 || All<Altar>()[0].GetComponent<HealthScript>().GetHealth() < 100);
+        Assert.Equal(2, level.GetHumansDead());
+        Assert.Equal(0, level.GetBonesThrown());
+        Assert.Contains("sound: humandie", log);
+
+        // Every arrow lands by a unit of the bottom lane, and one it touches is hurt.
+        log = Play(14, Intro + "key Alpha2\nclick 1 0.7\nkey Alpha1\nclick 3 0.7\nwait 5.1\nkey Alpha1\nclick 2 0.7\nwait 5.1\nkey Alpha1\nclick 4 0.7\nwait 18\n");
+        Assert.Matches(@"collided with (Altar|Skelly)\(Clone\)", log);
+        Assert.Contains("sound: arrowbreak", log);
+        Assert.DoesNotContain(All<Projectile>(), p => p.transform.position.x > 10.5f);
+
+        // A graverobber jumps the altar in its way.
+        log = Play(14, Intro + "key Alpha3\nclick 1 0.7\nwait 20\nkey Alpha1\nclick 7 0.7\nwait 14\n");
+        Assert.Contains("sound: jump", log);
+    }
+
+    [Fact]
+    public void IronMaidenDigestsAHeroOrLetsItGoAtHalfHealthWhenRemoved()
+    {
+        // Level 9 sends its first heroes along the bottom lane.
+        string log = Play(9, Intro + "key Alpha3\nclick 6 0.7\nwait 22\n");
+        var maiden = All<IronMaiden>().Single();
+        Assert.True(maiden.IsEating());
+        Assert.Contains("sound: chonk", log);
+        log = Play(9, Intro + "key Alpha3\nclick 6 0.7\nwait 36\n");
+        Assert.Contains("sound: iron feasted", log);
+        Assert.True(All<LevelController>()[0].GetHumansDead() >= 1);
+
+        Play(9, Intro + "key Alpha3\nclick 6 0.7\nwait 22\nrclick 6 0.7\nwait 0.1\n");
+        Assert.Empty(All<IronMaiden>());
+        var freed = All<Attacker>().OrderBy(a => a.transform.position.x).First();
+        Assert.NotNull(freed.transform.parent.GetComponent<Lane>());
+        int max = freed.GetComponent<HealthScript>().GetMaxHealth();
+        Assert.Equal(max / 2, freed.GetComponent<HealthScript>().GetHealth());
+
+        log = Play(9, Intro + "key Alpha4\nclick 7 0.7\nwait 18\n");
+        Assert.Contains("sound: meatspawn", log);
+        Assert.Contains("sound: slime01", log);
+    }
+
+    [Fact]
+    public void EnemyWizardGrowsFiresAndRegrowsHisShield()
+    {
+        // Level 11 opens with one enemy wizard along the bottom lane.
+        string log = Play(11, Intro + "wait 26\n");
+        var wizard = All<EnemyWizard>().Single();
+        Assert.True(wizard.GetComponent<Animator>().GetBool("isAttacking"));
+        Assert.Contains("sound: wizardshield", log);
+        var shields = All<MagicShield>();
+        Assert.Contains(shields, s => s.transform.parent == null && s.transform.position.x < wizard.transform.position.x - 1.5f);
+        Assert.True(shields.Length >= 3);
+    }
+
+    [Fact]
+    public void TacticsWheelSwitchesALaneOrWithShiftEveryLaneAndNewUnitsFollow()
+    {
+        // Hold on the middle lane, hover Bone low, release; a skelly placed later takes it too.
+        string log = Play(13, Intro + "key Alpha3\nclick 3 1.9\ndown 4 1.9\nwait 0.3\nlook\nmove 4.74 2.21\nwait 0.1\nup\nwait 1\n" +
+            "key Alpha3\nwait 5\nkey Alpha3\nclick 5 1.9\nwait 0.1\ndown 4 1.9\nwait 0.3\n");
+        Assert.Contains("timeScale 0.25", log);
+        Assert.Equal(2, All<Skelly>().Length);
+        Assert.All(All<Skelly>(), s => Assert.True(s.GetComponent<Animator>().GetBool("boneLow")));
+        Assert.True(Named("Bone low").transform.GetChild(0).gameObject.activeSelf);
+        Assert.False(Named("Bone high").transform.GetChild(0).gameObject.activeSelf);
+
+        // With Shift, Ice on one lane sets every lane's wizards.
+        Play(13, Intro + "key Alpha4\nclick 3 0.7\nwait 5.1\nkey Alpha4\nclick 3 3.1\nhold LeftShift\ndown 4 1.9\nwait 0.3\n" +
+            "move 3.69 2.64\nwait 0.1\nup\nrelease LeftShift\nwait 1\n");
+        Assert.Equal(1, Time.timeScale);
+        Assert.All(All<DarkWizard>(), w => Assert.True(w.GetComponent<Animator>().GetBool("ice")));
+
+        // Frontline charmers on their lane; the enhanced altar of another lane shoots.
+        Play(13, Intro + "key Alpha5\nclick 3 1.3\nkey Alpha2\nclick 3 2.5\ndown 4 1.3\nwait 0.3\nmove 3.69 0.56\nwait 0.1\nup\nwait 1\n" +
+            "down 4 2.5\nwait 0.3\nmove 4.31 1.76\nwait 0.1\nup\nwait 1\n");
+        Assert.False(All<Charmer>()[0].GetBackline());
+        Assert.True(All<Altar>()[0].GetShooting());
+        Assert.True(All<Altar>()[0].GetComponent<Shooter>().enabled);
+    }
+
+    [Fact]
+    public void TooltipsShowAndHideAndHoversChangeTheDescription()
+    {
+        string log = Play(16, Intro + "move 8.5 4.4\nwait 0.1\nlook\nmove 8 4.6\nwait 0.1\nlook\nmove 4 0\nwait 0.5\n");
+        Assert.Contains("  Tooltip text (8.50, 3.60): text \"Lose all three hearts and the dungeon falls.\"", log);
+        Assert.Contains("  Tooltip text (8.00, 3.80): text \"The heroes' march: once it is full the last wave is out.\"", log);
+        Assert.Null(Named("Tooltip"));
+
+        Play(16, Intro + "move 1 4.4\nwait 0.1\nmove 4 0\nwait 0.1\nmove 1 4.4\nwait 0.1\n");
+        Assert.Equal("Altars raise dread.", Text("Tooltip text"));
+    }
+}
