@@ -24,6 +24,7 @@ static partial class Scenes
     public static void Register()
     {
         SceneManager.AddScene(0, Menu);
+        SceneManager.AddScene(19, Benchmark);
         foreach (var level in levels) SceneManager.AddScene(level.Key, () => Level(level.Key, level.Value));
     }
 
@@ -109,5 +110,14 @@ static partial class Scenes
         Button(buttons, "Options", () => { }).gameObject.AddComponent<OptionsButtonForMainMenu>();
         Music("menu");
         Obj("Steam").AddComponent<SteamScript>();
+    }
+
+    static void Benchmark()
+    {
+        Common();
+        Obj("Benchmark").AddComponent<TMPro.Examples.Benchmark03>().SpawnType = 0;
+        var legacy = Obj("Legacy benchmark").AddComponent<TMPro.Examples.Benchmark03>();
+        legacy.SpawnType = 1;
+        legacy.TheFont = new Font { name = "Anton", material = Material("Anton material") };
     }
 }
