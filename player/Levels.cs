@@ -33,7 +33,7 @@ static partial class Scenes
         [10] = new LevelSpec { dread = 200, units = new[] { "Altar", "Skelly", "Dark wizard" }, specials = new[] { "Enemy wizard" }, story = true,
             waves = new[] { (10f, 2, 2, 5, (string)null), (30f, 3, 3, 5, "specialWave") } },
         [11] = new LevelSpec { dread = 250, units = new[] { "Altar", "Skelly", "Dark wizard", "Meat wall" }, specials = new[] { "Graverobber", "Archer" },
-            bridge = true, waves = new[] { (10f, 1, 1, 1, "onlyWizards"), (20f, 1, 1, 1, "onlyGraveRobs"), (30f, 2, 1, 1, (string)null), (40f, 3, 3, 5, "specialWave") } },
+            bridge = true, waves = new[] { (10f, 1, 1, 1, "onlyWizards"), (20f, 1, 1, 1, "onlyGraveRobs"), (30f, 2, 1, 1, (string)null), (40f, 1, 10, 5, "onlyElves") } },
         [12] = new LevelSpec { dread = 150, units = new[] { "Altar", "Enhanced altar", "Skelly" }, gifts = true,
             waves = new[] { (10f, 3, 2, 5, (string)null), (30f, 3, 3, 5, null) } },
         [13] = new LevelSpec { dread = 600, units = new[] { "Altar", "Enhanced altar", "Skelly", "Dark wizard", "Charmer", "Iron maiden", "Meat wall" },
@@ -247,6 +247,7 @@ static partial class Scenes
         foreach (var (x, y) in new[] { (5f, 0.7f), (4f, 2.5f) })
         {
             var hole = Obj("Hole", null, x, y);
+            hole.layer = 2;
             hole.Box(0.9f, 0.5f);
             hole.AddComponent<Hole>();
         }

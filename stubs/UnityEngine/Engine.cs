@@ -294,7 +294,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(Transform source, Transform parent, Dictionary<Object, Object> map)
         {
-            var g = new GameObject(source.gameObject.name) { tag = source.gameObject.tag, active = source.gameObject.active };
+            var g = new GameObject(source.gameObject.name) { tag = source.gameObject.tag, layer = source.gameObject.layer, active = source.gameObject.active };
             map[source.gameObject] = g;
             foreach (var c in source.gameObject.components)
             {
@@ -380,7 +380,7 @@ namespace UnityEngine
             var camera = Camera.main;
             if (camera == null) return;
             Vector2 point = camera.ScreenToWorldPoint(Input.mousePosition);
-            var hit = Find(typeof(Collider2D)).Cast<Collider2D>().Where(c => c.enabled && c.Contains(point))
+            var hit = Find(typeof(Collider2D)).Cast<Collider2D>().Where(c => c.enabled && c.gameObject.layer != 2 && c.Contains(point))
                 .OrderBy(c => c.Area).FirstOrDefault();
             if (hit != hovered)
             {

@@ -46,6 +46,8 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true, kept, prefab;
         public string tag = "Untagged";
+        /// <summary>Layer 2, Ignore Raycast, gets no mouse messages.</summary>
+        public int layer;
         public Transform transform { get; private set; }
 
         public GameObject() : this("New Game Object") { }
