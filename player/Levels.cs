@@ -14,7 +14,7 @@ class LevelSpec
     public string[] specials = { };
     public (float time, int rounds, int perRound, int lanes, string flag)[] waves;
     public int dread = 100;
-    public bool story, bridge, gifts;
+    public bool story, bridge, gifts, boss, endless;
 }
 
 static partial class Scenes
@@ -40,9 +40,15 @@ static partial class Scenes
             specials = new[] { "Shield knight", "Archer", "Graverobber", "Big boi", "Enemy wizard" },
             waves = new[] { (10f, 3, 2, 5, "specialWave"), (35f, 4, 3, 5, "specialWave") } },
         [14] = new LevelSpec { dread = 300, units = new[] { "Altar", "Skelly", "Dark wizard", "Charmer" },
-            waves = new[] { (10f, 1, 2, 1, "onlyDwarves"), (20f, 1, 1, 1, "onlyElves"), (30f, 1, 1, 1, "onlyGraveRobs"), (40f, 1, 1, 1, "onlyBigBoys"), (50f, 1, 1, 1, "onlyWizards") } },
+            waves = new[] { (10f, 1, 2, 1, "onlyDwarves"), (20f, 1, 1, 1, "onlyElves"), (30f, 1, 1, 1, "onlyGraveRobs"), (40f, 1, 3, 1, "onlyBigBoys"), (50f, 1, 1, 1, "onlyWizards") } },
         [15] = new LevelSpec { dread = 400, units = new[] { "Altar", "Enhanced altar", "Skelly", "Dark wizard", "Iron maiden" },
             specials = new[] { "Big boi", "Archer" }, waves = new[] { (10f, 3, 3, 5, "specialWave"), (40f, 4, 3, 5, "specialWave") } },
+        [17] = new LevelSpec { dread = 600, units = new[] { "Altar", "Skelly", "Dark wizard", "Charmer", "Meat wall" }, boss = true,
+            waves = new[] { (10f, 1, 1, 1, "bossFight1"), (12f, 2, 1, 1, (string)null), (25f, 1, 1, 1, "bossFight2"),
+                (27f, 2, 1, 1, null), (40f, 1, 1, 1, "bossFight3") } },
+        [18] = new LevelSpec { dread = 600, units = new[] { "Altar", "Skelly", "Dark wizard", "Charmer", "Iron maiden", "Meat wall" },
+            specials = new[] { "Graverobber", "Big boi", "Archer" }, endless = true,
+            waves = new[] { 15f, 19f, 23f, 27f, 31f, 35f, 39f, 43f }.Select(t => (t, 1, 1, 5, (string)null)).ToArray() },
         [16] = new LevelSpec { dread = 500, units = new[] { "Altar", "Enhanced altar", "Skelly", "Dark wizard", "Charmer", "Meat wall" },
             specials = new[] { "Graverobber", "Enemy wizard", "Shield knight" }, waves = new[] { (10f, 4, 3, 5, "specialWave"), (45f, 4, 4, 5, "specialWave") } },
     };
@@ -92,9 +98,9 @@ static partial class Scenes
         var attackerSpawner = spawner.Add<AttackerSpawner>("attackers", spec.heroes.Select(h => units.attackers[h]).ToArray(),
             "specialAttackers", spec.specials.Select(h => units.attackers[h]).ToArray(),
             "bigBoi", units.attackers["Big boi"], "graveRobber", units.attackers["Graverobber"], "dwarf", units.attackers["Dwarf"],
-            "elf", units.attackers["Archer"], "wizard", units.attackers["Enemy wizard"]);
-        spawner.Add<AttackSpawnerDirector>("waves", spec.waves.Select(w => Wave(w.rounds, w.perRound, w.lanes, w.flag)).ToArray(),
-            "waveTimes", spec.waves.Select(w => w.time).ToArray(), "spawner", attackerSpawner);
+            "elf", units.attackers["Archer"], "wizard", units.attackers["Enemy wizard"], "boss", units.attackers["Beanclamp"]);
+        var director = spawner.Add<AttackSpawnerDirector>("waves", spec.waves.Select(w => Wave(w.rounds, w.perRound, w.lanes, w.flag)).ToArray(),
+            "waveTimes", spec.waves.Select(w => w.time).ToArray(), "spawner", attackerSpawner, "endlessMode", spec.endless);
 
         var won = Obj("Level complete", active: false);
         won.AddComponent<Canvas>();
@@ -110,6 +116,8 @@ static partial class Scenes
         var lostScript = lost.Add<LevelLostScript>("texty", Text(lost, "Lost message"), "alwaysSamePart", "heroes ",
             "adjectives", new[] { "brave", "shiny", "smug" }, "filler", new[] { "broke your dungeon.", "took the treasure." });
         Button(lost, "Retry", lostScript.RetryButton);
+        if (spec.endless) Survival(timer, lost, attackerSpawner, director);
+        if (spec.boss) Ending();
 
         Set(level, "dialogueTrigger", intro, "buttonsCanvas", buttons, "buttonsTexts", texts, "dreadCanvas", dreadCanvas,
             "levelTimer", timer, "levelSign", sign, "spawner", spawner, "levelComplete", won, "wonWaitTime", 2f,
@@ -261,5 +269,32 @@ static partial class Scenes
             foreach (var behaviour in gift.GetComponents<MonoBehaviour>()) behaviour.enabled = false;
         }
         Obj("Gifts").AddComponent<UnitGiftSystem>();
+    }
+
+    /// <summary>Survival: rounds of waves from the pools, the round, time and score, and the stats on the lost screen.</summary>
+    static void Survival(GameObject timer, GameObject lost, AttackerSpawner spawner, AttackSpawnerDirector director)
+    {
+        Set(timer.GetComponent<GameTimer>(), "endlessMode", true, "WaitBeforeFirstWave", 3f, "round", Text(timer, "Round", "0", 0, -0.3f),
+            "elapsedTime", Text(timer, "Time", "0:00", -0.6f, -0.3f), "score", Text(timer, "Score", "0", 0.6f, -0.3f));
+        Obj("Endless").Add<EndlessDirector>("attSpawner", spawner, "attSpawnerDirector", director, "round", 1,
+            "introWaves", new[] { Wave(1, 1, 5, null), Wave(1, 2, 5, null) },
+            "easyWaves", new[] { Wave(2, 1, 5, null), Wave(1, 2, 5, "specialWave") },
+            "toughWaves", new[] { Wave(2, 2, 5, null), Wave(1, 3, 5, "specialWave") },
+            "nightmareWaves", new[] { Wave(2, 3, 5, "specialWave"), Wave(1, 2, 5, "onlyBigBoys") });
+        var stats = lost.Add<LevelWonScript>("countUpTime", 1f, "waitInterval", 0.5f, "endless", true,
+            "time", Text(lost, "Time survived", ""), "scores", Text(lost, "Final score", ""), "waves", Text(lost, "Waves cleared", ""));
+        var names = new[] { "Dread generated", "Bones thrown", "Damage done", "Heroes killed" };
+        for (int i = 0; i < 4; i++)
+            Set(stats, "panel" + (i + 1), Text(lost, names[i], names[i]), "panel" + (i + 1) + "number", Text(lost, names[i] + " number", "0"));
+    }
+
+    /// <summary>The boss level's ending, whose continue button loads the next scene.</summary>
+    static void Ending()
+    {
+        var ending = Obj("Ending", active: false);
+        Text(ending, "Ending text", "The dungeon stands. Beanclamp is no more.");
+        var loader = Obj("LevelLoader").AddComponent<LevelLoader>();
+        Button(ending, "Continue", loader.LoadNextScene);
+        Obj("Cutscene").Add<Cutscene1>("finalCutscene", ending);
     }
 }

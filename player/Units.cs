@@ -82,6 +82,12 @@ class Units
         bigBoi.Add<BigBoi>("groundPoundPFX", Effect("ground pound"), "ColliderUp", Probe(bigBoi, 0.6f), "ColliderDown", Probe(bigBoi, -0.6f));
         Strikes(bigBoi, 40);
 
+        var boss = Attacker("Beanclamp", 0.3f, 300);
+        boss.Add<BeanclampUnit>("commandParticle", Effect("command bubble"), "hahaParticle", Effect("haha"), "hurtParticle", Effect("hurt"),
+            "mouthHole", Obj("mouth", boss, -0.2f, 0.5f), "att", Art("attack!"), "frwd", Art("forward!"), "slay", Art("slay!"), "king", Art("for the king!"),
+            "timeToWalk", 4f, "hitPFX", Effect("explosion"), "hitSFX", "beanhit", "smoke", Effect("smoke"));
+        boss.Bind(Clip("command", 3f, 0, "SetMovementSpeed", 0f, 0.5f, "VoiceCommand", null, 2f, "PlayLaugh", null, 3f, "WalkCycle", null), "command");
+
         var enemyWizard = Attacker("Enemy wizard", 0.3f, 150);
         enemyWizard.Add<EnemyWizard>("fireShield", Shield("Fire shield"), "iceShield", Shield("Ice shield"), "spawnSound", "wizardspawn");
         enemyWizard.Bind(Clip("cast", 3f, 0, "SetMovementSpeed", 0f, 0.2f, "StartShieldGrowth", null,

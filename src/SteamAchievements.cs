@@ -7,7 +7,7 @@ using UnityEngine;
 public class SteamAchievements : MonoBehaviour
 {
     [SerializeField] private int rightClicks, skellys, bigBoiKills, droppedOff;
-    [SerializeField] private int rightClicksNeeded = 20, skellysNeeded = 15, bigBoiKillsNeeded = 10, droppedOffNeeded = 1;
+    [SerializeField] private int rightClicksNeeded = 10, skellysNeeded = 6, bigBoiKillsNeeded = 3, droppedOffNeeded = 1;
 
     public void IncreaseRightClick()
     {

@@ -79,19 +79,14 @@ namespace UnityEngine
             Time.deltaTime = FrameSeconds * Time.timeScale;
             time += Time.deltaTime;
 
+            // Start comes before a behaviour's first physics, mouse or Update message.
+            Each(b => Begin(b));
             Triggers();
             Mouse();
-            foreach (var b in SceneObjects().ToList().SelectMany(g => g.components.OfType<MonoBehaviour>().ToList()))
+            Each(b =>
             {
-                if (b.destroyed || !b.enabled || !b.gameObject.activeInHierarchy) continue;
-                if (!b.started)
-                {
-                    b.started = true;
-                    Send(b, "Start");
-                    if (!b.enabled || !b.gameObject.activeInHierarchy) continue;
-                }
-                Send(b, "Update");
-            }
+                if (Begin(b)) Send(b, "Update");
+            });
             foreach (var c in coroutines.ToList())
                 if (!c.done && Ready(c)) Step(c);
             coroutines.RemoveAll(c => c.done);
@@ -106,6 +101,22 @@ namespace UnityEngine
         }
 
         internal static IEnumerable<GameObject> SceneObjects() => objects.Where(g => g.InScene);
+
+        static bool Begin(MonoBehaviour b)
+        {
+            if (!b.started)
+            {
+                b.started = true;
+                Send(b, "Start");
+            }
+            return b.enabled && b.gameObject.activeInHierarchy;
+        }
+
+        static void Each(Action<MonoBehaviour> call)
+        {
+            foreach (var b in SceneObjects().ToList().SelectMany(g => g.components.OfType<MonoBehaviour>().ToList()))
+                if (!b.destroyed && b.enabled && b.gameObject.activeInHierarchy) call(b);
+        }
 
         internal static IEnumerable<Object> Find(Type type)
         {
