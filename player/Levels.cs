@@ -15,12 +15,17 @@ class LevelSpec
     public (float time, int rounds, int perRound, int lanes, string flag)[] waves;
     public int dread = 100;
     public bool story, bridge, gifts, boss, endless;
+    public int tutorial;
 }
 
 static partial class Scenes
 {
     static readonly Dictionary<int, LevelSpec> levels = new Dictionary<int, LevelSpec>
     {
+        [1] = new LevelSpec { dread = 150, tutorial = 1, waves = new[] { (15f, 2, 1, 3, (string)null) } },
+        [2] = new LevelSpec { dread = 150, tutorial = 2, units = new[] { "Altar", "Skelly", "Meat wall" }, waves = new[] { (10f, 2, 1, 3, (string)null) } },
+        [3] = new LevelSpec { tutorial = 3, waves = new[] { (10f, 2, 2, 5, (string)null) } },
+        [4] = new LevelSpec { dread = 150, tutorial = 4, waves = new[] { (15f, 2, 1, 3, (string)null) } },
         [5] = new LevelSpec { waves = new[] { (10f, 2, 1, 2, (string)null), (25f, 2, 1, 2, null), (40f, 1, 2, 2, null) } },
         [6] = new LevelSpec { dread = 150, units = new[] { "Altar", "Skelly", "Meat wall" }, specials = new[] { "Shield knight" },
             waves = new[] { (10f, 2, 2, 5, (string)null), (30f, 3, 2, 5, "specialWave") } },
@@ -148,6 +153,7 @@ static partial class Scenes
                 "description1", "Altars raise dread.", "description2", "Still altars.", "description3", "Yes, altars.",
                 "description4", "Altars, again.", "description5", "You like altars.", "description6", "Place one already.");
 
+        if (spec.tutorial > 0) Tutorial(spec.tutorial, level, buttons, defenderSpawner, director, units);
         if (spec.story) StoryReactions(speaker);
         if (spec.bridge) Bridge();
         if (spec.gifts) Gifts(units);

@@ -111,7 +111,11 @@ public class DefenderSpawner : MonoBehaviour
                 StartCooldownForButton();
 
                 tutorial2 = false;
-                FindObjectOfType<DialogueManager2>().AdvanceTutorial();
+                // The in-game tutorial of level 4 sets tutorial2 too.
+                if (FindObjectOfType<InGameDialogueManager>())
+                    FindObjectOfType<InGameDialogueManager>().AdvanceTutorial();
+                else
+                    FindObjectOfType<DialogueManager2>().AdvanceTutorial();
             }
         }
         else

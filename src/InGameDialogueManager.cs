@@ -46,7 +46,6 @@ public class InGameDialogueManager : MonoBehaviour
     public void StartDialogue(Dialogue dialogue)
     {
         StartCoroutine(StartDialogueEvent(dialogue));
-        AdvanceTutorial();
     }
 
     /// <summary>
@@ -86,6 +85,8 @@ public class InGameDialogueManager : MonoBehaviour
         foreach (var sentence in dialogue.sentences) sentences.Enqueue(sentence);
 
         DisplayNextSentence();
+        // The first step's timer starts after the first sentence, which would stop it.
+        AdvanceTutorial();
     }
 
     public void DisplayNextSentence()
@@ -186,6 +187,7 @@ public class InGameDialogueManager : MonoBehaviour
             case 5:
                 DisplayNextSentence();
                 tut3.SetActive(false);
+                tutorialStep++;
                 StartCoroutine(NextStep(10.5f));
                 break;
             case 6:

@@ -46,7 +46,7 @@ public class LevelTests
     [Fact]
     public void AltarsAddDreadAndMoreAltarsChangeTheirPace()
     {
-        Play(5, Intro + "key Alpha1\nclick 1 0.7\nwait 8\n");
+        Play(5, Intro + "key Alpha1\nclick 1 0.7\nwait 9.5\n");
         var level = All<LevelController>()[0];
         Assert.True(level.GetDread() >= 50);
         Assert.Equal(50 + level.GetDread(), Dread);

@@ -27,6 +27,15 @@ public class MenuTests
     }
 
     [Fact]
+    public void PlayWithoutProgressStartsLevel1AndSurvivalLoadsItsScene()
+    {
+        Play(0, "press Play\nwait 1.6\n");
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        Play(0, "press Survival\nwait 1.6\n");
+        Assert.Equal(18, SceneManager.GetActiveScene().buildIndex);
+    }
+
+    [Fact]
     public void OptionsButtonShowsTheOptionsAndQuitEndsTheGame()
     {
         string log = Play(0, "press Options\nwait 0.1\nlook\nkey Escape\npress Quit\nwait 5\n");
