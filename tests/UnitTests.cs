@@ -78,8 +78,9 @@ public class UnitTests
         Assert.Contains("timeScale 0.25", log);
         Assert.Equal(2, All<Skelly>().Length);
         Assert.All(All<Skelly>(), s => Assert.True(s.GetComponent<Animator>().GetBool("boneLow")));
-        Assert.True(Named("Bone low").transform.GetChild(0).gameObject.activeSelf);
-        Assert.False(Named("Bone high").transform.GetChild(0).gameObject.activeSelf);
+        var highlights = All<Transform>().Where(t => t.name == "highlight").Select(t => t.parent.name).ToArray();
+        Assert.Contains("Bone low", highlights);
+        Assert.DoesNotContain("Bone high", highlights);
 
         // With Shift, Ice on one lane sets every lane's wizards.
         Play(13, Intro + "key Alpha4\nclick 3 0.7\nwait 5.1\nkey Alpha4\nclick 3 3.1\nhold LeftShift\ndown 4 1.9\nwait 0.3\n" +

@@ -41,7 +41,7 @@ namespace UnityEngine
 
     public static class Engine
     {
-        public const float FrameSeconds = 1f / 60f;
+        const float FrameSeconds = 1f / 60f;
         internal static List<GameObject> objects = new List<GameObject>();
         static List<Coroutine> coroutines = new List<Coroutine>();
         static List<(Object target, double due)> doomed = new List<(Object, double)>();
@@ -416,7 +416,6 @@ namespace UnityEngine
         public static float deltaTime;
         public static float timeScale = 1f;
         public static float time => (float)Engine.time;
-        public static float unscaledTime => (float)Engine.realtime;
     }
 
     public static class Debug

@@ -68,15 +68,13 @@ namespace UnityEngine
     {
         public const float PI = (float)Math.PI;
         public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
-        public static float Clamp01(float value) => Math.Clamp(value, 0f, 1f);
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Abs(float f) => Math.Abs(f);
     }
 
     public static class Random
     {
-        static System.Random random = new System.Random();
-        internal static void Seed(int seed) => random = new System.Random(seed);
+        static readonly System.Random random = new System.Random();
         public static int Range(int min, int max) => max <= min ? min : random.Next(min, max);
         public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
         public static Vector2 insideUnitCircle

@@ -171,7 +171,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -228,8 +227,6 @@ namespace UnityEngine
             return false;
         }
 
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
         public void Translate(Vector3 translation) => position += translation;
     }
 
