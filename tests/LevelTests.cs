@@ -94,6 +94,7 @@ public class LevelTests
         Assert.Contains("sound: dungscream02", log);
         Assert.Contains("sound: dungscream03", log);
         Assert.StartsWith("the ", Text("Lost message"));
+        Assert.DoesNotContain("sound: win sound", log);
         Assert.False(All<AttackerSpawner>()[0].isSpawning());
         Assert.False(All<EnemyGotThroughTrigger>()[0].enabled);
         Assert.Null(Named("Buttons"));
@@ -132,6 +133,10 @@ public class LevelTests
         Assert.All(All<FlashWhite>(), f => Assert.True((bool)typeof(FlashWhite).GetField("epilepsy", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)));
         Assert.Equal(0.3f, All<AudioSource>().Single(s => s.clip.name == "level 5 intro").volume);
         Assert.False(Screen.fullScreen);
+
+        // While paused a unit button takes no click.
+        log = Play(5, Intro + "key Escape\nclick 1 4.4\nwait 0.1\n");
+        Assert.DoesNotContain("sound: select", log);
 
         Play(5, Intro + "key Escape\npress Options\nkey Escape\nkey Escape\n");
         Assert.Equal(1, Time.timeScale);

@@ -82,6 +82,11 @@ public class UnitTests
         Assert.Contains("Bone low", highlights);
         Assert.DoesNotContain("Bone high", highlights);
 
+        // A short click, or a hold above the lanes, opens no wheel.
+        log = Play(13, Intro + "down 4 1.9\nwait 0.1\nup\nwait 0.3\ndown 4 4.2\nwait 0.5\nlook\nup\n");
+        Assert.DoesNotContain("timeScale 0.25", log);
+        Assert.Null(Named("Tactics wheel"));
+
         // With Shift, Ice on one lane sets every lane's wizards.
         Play(13, Intro + "key Alpha4\nclick 3 0.7\nwait 5.1\nkey Alpha4\nclick 3 3.1\nhold LeftShift\ndown 4 1.9\nwait 0.3\n" +
             "move 3.69 2.64\nwait 0.1\nup\nrelease LeftShift\nwait 1\n");
