@@ -71,14 +71,15 @@ public class EndgameTests
     {
         Assert.Contains("\n" + Environment.UserName + "\n", Play(0, "wait 0.1\n"));
 
-        // Level 13: six units placed and removed, four more, then six skellys.
+        // Level 13: six units placed and removed, then six more.
         string place = "key Alpha1\nclick 1 0.7\nkey Alpha3\nclick 1 1.3\nkey Alpha4\nclick 1 1.9\nkey Alpha5\nclick 1 2.5\nkey Alpha6\nclick 1 3.1\nkey Alpha7\nclick 2 0.7\n";
         string remove = "rclick 1 0.7\nrclick 1 1.3\nrclick 1 1.9\nrclick 1 2.5\nrclick 1 3.1\nrclick 2 0.7\n";
         string log = Play(13, Intro + place + remove + "wait 5.1\n" + place + remove);
         Assert.Contains("achievement: ACH_RIGHT_CLICK", log);
         Assert.DoesNotContain("achievement: ACH_SKELLY_ARMY", log);
-        string skellys = string.Join("wait 5.1\n", new[] { "3 0.7", "3 1.3", "3 1.9", "3 2.5", "3 3.1", "4 0.7" }.Select(at => "key Alpha3\nclick " + at + "\n"));
-        log = Play(13, Intro + skellys);
+        // Six skellys, off the boss's lane of level 17, where no hero comes while the boss stands.
+        string skellys = string.Join("wait 5.1\n", new[] { "3 0.7", "3 1.3", "3 2.5", "3 3.1", "4 0.7", "4 1.3" }.Select(at => "key Alpha2\nclick " + at + "\n"));
+        log = Play(17, Intro + skellys);
         Assert.Contains("achievement: ACH_SKELLY_ARMY", log);
 
         // Level 14 ends with three big bois along the bottom lane.
