@@ -75,7 +75,6 @@ static partial class Scenes
         var music = Obj("Music");
         var intro = Sound(music, name + " intro", 4f, !looper2);
         var loop = Sound(music, name + " loop", 8f);
-        loop.loop = true;
         if (looper2)
             music.Add<MusicLooper2>("musicIntro", intro, "musicTransition", Sound(music, name + " transition", 2f), "musicLoop", loop);
         else

@@ -246,7 +246,7 @@ namespace UnityEngine
     {
         static readonly List<AudioSource> delayed = new List<AudioSource>();
         public AudioClip clip;
-        public bool playOnAwake = true, loop;
+        public bool playOnAwake = true;
         public float volume = 1f, pitch = 1f;
         double startAt = double.MaxValue;
 
@@ -263,7 +263,6 @@ namespace UnityEngine
             Engine.Cleared += delayed.Clear;
         }
 
-        public bool isPlaying => clip != null && startAt <= Engine.realtime + 1e-6 && (loop || Engine.realtime < startAt + clip.length);
         public void Play() => PlayDelayed(0);
         public void PlayDelayed(float delay)
         {
@@ -271,11 +270,6 @@ namespace UnityEngine
             delayed.Remove(this);
             if (delay <= 0) Announce();
             else delayed.Add(this);
-        }
-        public void Stop()
-        {
-            startAt = double.MaxValue;
-            delayed.Remove(this);
         }
 
         void Announce()

@@ -298,7 +298,7 @@ namespace UnityEngine
             root.name = source.name + "(Clone)";
             foreach (var pair in map.ToList())
                 if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
-            place?.Invoke(root.transform);
+            place(root.transform);
             if (!loading) AwakeScene(from);
             return (T)map[original];
         }
