@@ -93,7 +93,7 @@ static partial class Scenes
         timer.AddComponent<Slider>();
         timer.Box(1.5f, 0.3f);
         timer.Add<TooltipDescription>("description", "The heroes' march: once it is full the last wave is out.", "tooltipOffset", new Vector2(0, -0.8f));
-        timer.Add<GameTimer>("anim", timer.Anim());
+        timer.Add<GameTimer>("anim", timer.Anim(), "looping", spec.boss);
         foreach (var canvas in new[] { buttons, texts, dreadCanvas }) canvas.Anim();
         var sign = Obj("Level sign", active: false);
         Text(sign, "Level name", "Level " + index);
@@ -258,7 +258,7 @@ static partial class Scenes
     static void Bridge()
     {
         Obj("Hole mask").tag = "holemask";
-        foreach (var (x, y) in new[] { (5f, 0.7f), (4f, 2.5f) })
+        foreach (var (x, y) in new[] { (5f, 0.7f), (4f, 2.5f), (8f, 0.7f) })
         {
             var hole = Obj("Hole", null, x, y);
             hole.layer = 2;

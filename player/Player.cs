@@ -90,8 +90,10 @@ public static class Player
                 Input.SetKey(Key(words[1]), false);
                 break;
             case "press":
+                // A button whose image is hidden has nothing to be clicked on.
                 var b = Named<Button>(rest);
-                if (b.interactable) b.onClick.Invoke();
+                var image = b.GetComponent<Image>();
+                if (b.interactable && (image == null || image.enabled)) b.onClick.Invoke();
                 break;
             case "toggle":
                 var t = Named<Toggle>(rest);

@@ -29,8 +29,9 @@ static partial class Scenes
 
         if (level == 4)
         {
-            Blockers(tut, defenderButtons);
-            Obj("Tutorial manager").Add<InGameDialogueManager>("dialogueText", text, "dialogueBox", box,
+            var inGame = Obj("Tutorial manager");
+            Blockers(tut, defenderButtons, inGame);
+            inGame.Add<InGameDialogueManager>("dialogueText", text, "dialogueBox", box,
                 "tut1", tut[1], "tut2", tut[2], "tut3", tut[3], "tut4", tut[4], "tut5", tut[5], "defSpawner", board);
             return;
         }
@@ -40,7 +41,6 @@ static partial class Scenes
             // blockers; the three altars hint.
             tut[1].transform.position = new Vector3(1, 5);
             tut[2].transform.position = new Vector3(2, 2.5f);
-            Blockers(tut, defenderButtons);
             defenderButtons[0].gameObject.AddComponent<TutorialTrigger>();
             defenderButtons[1].gameObject.Add<TutorialTrigger>("isSkellybutton", true);
             Set(board, "tutorial", true);
@@ -71,16 +71,22 @@ static partial class Scenes
             director.enabled = false;
             Object.FindObjectOfType<TacticsWheelPopup>().lvl3Tutorial = true;
         }
-        Obj("Tutorial manager").Add<DialogueManager2>("lvl1", level == 1, "lvl2", level == 2, "lvl3", level == 3,
+        var manager = Obj("Tutorial manager");
+        if (level == 1) Blockers(tut, defenderButtons, manager);
+        manager.Add<DialogueManager2>("lvl1", level == 1, "lvl2", level == 2, "lvl3", level == 3,
             "dialogueText", text, "dialogueBox", box, "dialogueCanvas", canvas, "tut1", tut[1], "tut2", tut[2], "tut3", tut[3],
             "tut4", tut[4], "tut5", tut[5], "tut6", tut[6], "defSpawner", board, "dialogueArrow", arrow, "shiftPrompt", shift);
     }
 
-    /// <summary>tut4 and tut5 block the altar and skelly buttons from the mouse while their colliders are on.</summary>
-    static void Blockers(GameObject[] tut, DefenderButton[] buttons)
+    /// <summary>
+    /// tut4 and tut5 block the altar and skelly buttons from the mouse while their colliders are on; they go with the
+    /// tutorial manager when the tutorial ends.
+    /// </summary>
+    static void Blockers(GameObject[] tut, DefenderButton[] buttons, GameObject manager)
     {
         for (int i = 4; i <= 5; i++)
         {
+            tut[i].transform.parent = manager.transform;
             tut[i].SetActive(true);
             tut[i].transform.position = buttons[i - 4].transform.position;
             tut[i].Box(0.7f, 0.7f);

@@ -18,10 +18,10 @@ class Units
         crit = Effect("crit effect");
 
         var altar = Defender("Altar", 50, 100);
-        altar.Add<Altar>("timeBetweenDread", 2.5f, "dreadAmount", 25);
+        altar.Add<Altar>("timeBetweenDread", 1.982f, "dreadAmount", 25);
 
         var enhanced = Defender("Enhanced altar", 125, 150);
-        enhanced.Add<Altar>("enhanced", true, "timeBetweenDread", 2.5f, "dreadAmount", 25);
+        enhanced.Add<Altar>("enhanced", true, "timeBetweenDread", 1.982f, "dreadAmount", 25);
         Shooter(enhanced, Projectile("altar bolt", 30));
 
         var skelly = Defender("Skelly", 75, 100);
@@ -86,7 +86,7 @@ class Units
         boss.Add<BeanclampUnit>("commandParticle", Effect("command bubble"), "hahaParticle", Effect("haha"), "hurtParticle", Effect("hurt"),
             "mouthHole", Obj("mouth", boss, -0.2f, 0.5f), "att", Art("attack!"), "frwd", Art("forward!"), "slay", Art("slay!"), "king", Art("for the king!"),
             "timeToWalk", 4f, "hitPFX", Effect("explosion"), "hitSFX", "beanhit", "smoke", Effect("smoke"));
-        boss.Bind(Clip("command", 3f, 0, "SetMovementSpeed", 0f, 0.5f, "VoiceCommand", null, 2f, "PlayLaugh", null, 3f, "WalkCycle", null), "command");
+        boss.Bind(Clip("command", 3f, 0, "SetMovementSpeed", 0f, 0.5f, "VoiceCommand", null, 2f, "PlayLaugh", null, 2.9f, "WalkCycle", null), "command");
 
         var enemyWizard = Attacker("Enemy wizard", 0.3f, 150);
         enemyWizard.Add<EnemyWizard>("fireShield", Shield("Fire shield"), "iceShield", Shield("Ice shield"), "spawnSound", "wizardspawn");
@@ -136,18 +136,19 @@ class Units
         g.Bind(attack, "isAttacking");
     }
 
-    static GameObject Projectile(string name, int damage, float speed = 2.5f, bool ice = false)
+    static GameObject Projectile(string name, int damage, float speed = 2.5f, bool ice = false, bool box = true)
     {
         var g = Prefab(name);
         g.Sprite();
-        g.Box(0.2f, 0.2f);
+        if (box) g.Box(0.2f, 0.2f);
         g.Add<Projectile>("damage", damage, "speed", speed, "ice", ice);
         return g;
     }
 
     static GameObject BacklineSpider()
     {
-        var g = Projectile("backline spider", 40, 0);
+        // It hits only through its capsule, which its script turns on past x 7.4.
+        var g = Projectile("backline spider", 40, 0, box: false);
         var capsule = g.AddComponent<CapsuleCollider2D>();
         capsule.size = new Vector2(0.3f, 0.3f);
         capsule.enabled = false;

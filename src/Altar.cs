@@ -83,9 +83,12 @@ public class Altar : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// A plain altar has no Shooter and keeps generating from its own loop.
+    /// </summary>
     public void SetShooting(bool shoot)
     {
-        if(shooting != shoot)
+        if(enhanced && shooting != shoot)
         {
             shooting = shoot;
             GetComponent<Shooter>().enabled = shooting;

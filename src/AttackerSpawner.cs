@@ -15,9 +15,17 @@ public class AttackerSpawner : MonoBehaviour
     private Queue<WaveConfig> waves = new Queue<WaveConfig>();
     private bool spawning;
     private bool inBossFight;
+    private bool stopped;
 
+    /// <summary>
+    /// A stopped spawner takes no more waves.
+    /// </summary>
     public void SpawnWave(WaveConfig wave)
     {
+        if (stopped)
+        {
+            return;
+        }
         waves.Enqueue(wave);
         if (!spawning)
         {
@@ -92,6 +100,7 @@ public class AttackerSpawner : MonoBehaviour
 
     public void StopSpawning()
     {
+        stopped = true;
         StopAllCoroutines();
         waves.Clear();
         spawning = false;

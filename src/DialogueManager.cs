@@ -34,7 +34,8 @@ public class DialogueManager : MonoBehaviour
 
     void Update()
     {
-        if (talking && Input.GetMouseButtonDown(0))
+        // Clicks on the pause menu do not advance the dialogue.
+        if (talking && Input.GetMouseButtonDown(0) && !FindObjectOfType<PauseMenuScript>().isPaused)
         {
             DisplayNextSentence();
         }

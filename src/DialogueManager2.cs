@@ -380,14 +380,17 @@ public class DialogueManager2 : MonoBehaviour
 
         if(lvl3)
         {
+            // The press that ends the intro and starts the tutorial does not count again here.
             if (dialogueCanvas.activeSelf && !startedTutorial)
             {
                 startedTutorial = true;
                 clickAllowed = true;
                 dialogueArrow.SetActive(true);
             }
-
-            CheckForMouseClick();
+            else
+            {
+                CheckForMouseClick();
+            }
 
             // This runs every frame and re-applies the settings for the current step. The blocks
             // are checked in order, so a block that increments the step also runs the next block

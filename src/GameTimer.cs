@@ -66,9 +66,11 @@ public class GameTimer : MonoBehaviour
                 counter += Time.deltaTime;
                 GetComponent<Slider>().value = counter / (levelTime);
 
-                // triggeredLevelFinished makes LevelTimerFinished fire only once per level.
+                // triggeredLevelFinished makes LevelTimerFinished fire only once per level, once
+                // the waves already called are spawned, so that its stop cuts none of them.
                 bool LevelFinished = (counter >= levelTime);
-                if (LevelFinished && FindObjectOfType<AttackSpawnerDirector>().endlessMode == false)
+                if (LevelFinished && FindObjectOfType<AttackSpawnerDirector>().endlessMode == false &&
+                    FindObjectOfType<AttackSpawnerDirector>().lastWaveCalled && !FindObjectOfType<AttackerSpawner>().isSpawning())
                 {
                     FindObjectOfType<LevelController>().LevelTimerFinished();
                     triggeredLevelFinished = true;

@@ -10,10 +10,10 @@ public class Hole : MonoBehaviour
         // Graverobbers handle holes themselves by jumping.
         if (other.GetComponent<Attacker>() && !other.GetComponent<Graverobber>())
         {
-            // A shield collider passes the dodge to its parent Attacker.
+            // A shield collider passes the dodge to its parent Attacker, or dodges itself once fired.
             if (other.tag == "shield")
             {
-                other.transform.parent.GetComponent<Attacker>().DodgeAHole();
+                (other.transform.parent ? other.transform.parent : other.transform).GetComponent<Attacker>().DodgeAHole();
             }
             else if (other.GetComponent<EnemyWizard>())
             {

@@ -9,6 +9,8 @@ public class MusicLooper : MonoBehaviour
 
     private void Start()
     {
+        // The stored volume applies from the start, not only when the slider moves.
+        UpdateVolumes();
         if (musicLoop)
         {
             // The loop is scheduled to start exactly when the intro clip ends. musicIntro needs a

@@ -124,10 +124,13 @@ public class PauseMenuScript : MonoBehaviour
         
     }
 
+    /// <summary>
+    /// Goes back to the pause menu only where the game is paused, not in the main menu.
+    /// </summary>
     public void DisableOptions()
     {
         optionsCanvas.enabled = false;
-        pauseCanvas.enabled = true;
+        pauseCanvas.enabled = isPaused;
     }
 
     public void ActivatePauseMenu(bool status)

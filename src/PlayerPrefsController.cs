@@ -15,9 +15,15 @@ public static class PlayerPrefsController
         return PlayerPrefs.GetInt(CURRENT_LEVEL_KEY);
     }
 
+    /// <summary>
+    /// Keeps the furthest level reached, so replaying an earlier one locks nothing.
+    /// </summary>
     public static void SetCurrentLevel(int level)
     {
-        PlayerPrefs.SetInt(CURRENT_LEVEL_KEY, level);
+        if (level > GetCurrentLevel())
+        {
+            PlayerPrefs.SetInt(CURRENT_LEVEL_KEY, level);
+        }
     }
 
     public static float GetMusicVolume()

@@ -157,11 +157,12 @@ public class TacticsWheelPopup : MonoBehaviour
     }
 
     /// <summary>
-    /// Closes at once for game end. It restores time scale and clears every flag without waiting
-    /// for animations or pause.
+    /// Closes at once for game end. It stops a wheel still waiting to open, restores time scale and
+    /// clears every flag without waiting for animations or pause.
     /// </summary>
     public void GameLostWinExit()
     {
+        StopAllCoroutines();
         allOverlay.SetActive(false);
         startedExit = true;
         exitFinished = true;

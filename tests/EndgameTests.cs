@@ -12,9 +12,9 @@ public class EndgameTests
     [Fact]
     public void BossRetreatsTwiceThenHisDeathStartsTheEnding()
     {
-        // Level 17: the boss takes the middle lane, the heroes between his fights the bottom one.
-        string play = Intro + "key Alpha3\nclick 1 1.9\nkey Alpha2\nclick 1 0.7\nwait 5.1\nkey Alpha3\nclick 2 1.9\nkey Alpha2\nclick 2 0.7\n" +
-            "wait 5.1\nkey Alpha3\nclick 3 1.9\nwait 40\n";
+        // Level 17: the boss takes the middle lane, the heroes between his fights the bottom one. With one skelly
+        // against him, his third defeat comes after the last wave's time, and the level timer does not end the level.
+        string play = Intro + "key Alpha2\nclick 1 1.9\nkey Alpha2\nclick 1 0.7\nwait 5.1\nkey Alpha2\nclick 2 0.7\nwait 58\n";
         string log = Play(17, play + "move 8.5 4.4\nwait 7\n");
         var level = All<LevelController>()[0];
         Assert.True(level.beanCounter >= 3);
@@ -27,19 +27,21 @@ public class EndgameTests
         Assert.True(PlayerPrefs.GetInt("damage done") > 0);
         Assert.False(All<TacticsWheelPopup>()[0].enabled);
 
-        Play(17, play + "wait 3\npress Continue\nwait 0.1\n");
+        Play(17, play + "wait 5\npress Continue\nwait 0.1\n");
         Assert.Equal(18, SceneManager.GetActiveScene().buildIndex);
     }
 
     [Fact]
     public void BossWalksCommandsLaughsAndTurnsBack()
     {
-        string log = Play(17, Intro + "wait 17.5\n");
+        // He walks in, commands at about 8.3, then walks back out before his next command; the march never fills.
+        string log = Play(17, Intro + "wait 21\n");
         var boss = All<BeanclampUnit>().Single();
         Assert.Matches("sound: bean(attack|forward|slay|king)", log);
         Assert.Contains("sound: beanlaugh1", log);
         Assert.True(boss.GetComponent<Attacker>().GetOgWalkSpeed() > 0);
-        Assert.InRange(boss.transform.position.x, 8.2f, 9.2f);
+        Assert.InRange(boss.transform.position.x, 9.2f, 10f);
+        Assert.Equal(0, Named("Timer").GetComponent<UnityEngine.UI.Slider>().value);
     }
 
     const string Defend = Intro + "key Alpha3\nclick 2 1.9\nkey Alpha1\nclick 1 1.9\nwait 5.1\nkey Alpha3\nclick 2 1.3\nkey Alpha1\nclick 1 1.3\n" +
@@ -57,7 +59,7 @@ public class EndgameTests
 
         // Every unit removed, the heroes get through.
         string removeAll = string.Concat(new[] { 0.7, 1.3, 1.9, 2.5, 3.1 }.Select(y => FormattableString.Invariant($"rclick 2 {y}\nrclick 1 {y}\n")));
-        Play(18, Defend + removeAll + "wait 60\n");
+        Play(18, Defend + removeAll + "wait 90\n");
         timer = All<GameTimer>()[0];
         Assert.NotNull(Named("Level lost"));
         Assert.Equal(timer.GetScore(), PlayerPrefs.GetInt("high score"));

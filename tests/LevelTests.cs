@@ -19,6 +19,10 @@ public class LevelTests
         Assert.False(All<LevelController>()[0].levelStarted);
         Assert.False(All<TacticsWheelPopup>()[0].enabled);
 
+        // Clicks on the pause menu do not advance it.
+        Play(5, "wait 1.5\nkey Escape\nclick 4 2\nclick 4 2\nclick 4 2\nclick 4 2\n");
+        Assert.False(All<LevelController>()[0].levelStarted);
+
         Play(5, Intro);
         Assert.True(All<LevelController>()[0].levelStarted);
         Assert.True(All<TacticsWheelPopup>()[0].enabled);
@@ -50,10 +54,16 @@ public class LevelTests
         var level = All<LevelController>()[0];
         Assert.True(level.GetDread() >= 50);
         Assert.Equal(50 + level.GetDread(), Dread);
-
-        Play(5, Intro + "key Alpha1\nclick 1 0.7\nwait 8\nkey Alpha1\nclick 1 1.3\nwait 8\nkey Alpha1\nclick 1 1.9\nwait 0.1\n");
         var pace = typeof(Altar).GetField("timeBetweenDread", BindingFlags.NonPublic | BindingFlags.Instance);
+        float fresh = (float)pace.GetValue(All<Altar>().Single());
+
+        // Three altars wait longer; with one removed, the two left wait as long as a fresh altar.
+        string three = Intro + "key Alpha1\nclick 1 0.7\nwait 8\nkey Alpha1\nclick 1 1.3\nwait 8\nkey Alpha1\nclick 1 1.9\nwait 0.1\n";
+        Play(5, three);
         Assert.All(All<Altar>(), a => Assert.Equal(2.85f, (float)pace.GetValue(a), 3));
+        Play(5, three + "wait 5.1\nrclick 1 1.9\nwait 0.1\n");
+        Assert.Equal(2, All<Altar>().Length);
+        Assert.All(All<Altar>(), a => Assert.Equal(fresh, (float)pace.GetValue(a), 2));
     }
 
     [Fact]
@@ -89,18 +99,26 @@ public class LevelTests
     [Fact]
     public void ThreeBreachesLoseTheLevelAndRetryReloadsIt()
     {
-        string log = Play(5, Intro + "wait 60\n");
+        // Level 14 with no defence: the third breach comes at about 45 s, while a press on a lane is still waiting to
+        // open the wheel; the wizards' wave at 50 s never comes.
+        string lose = Intro + "wait 43.45\ndown 4 1.9\nwait 1\nup\nwait 16\n";
+        string log = Play(14, lose);
         Assert.Contains("sound: dungscream04", log);
         Assert.Contains("sound: dungscream02", log);
         Assert.Contains("sound: dungscream03", log);
         Assert.StartsWith("the ", Text("Lost message"));
         Assert.DoesNotContain("sound: win sound", log);
+        Assert.DoesNotContain("sound: wizardspawn", log);
+        // The first two breaches come together; the hearts' shakes leave them where they were.
+        Assert.InRange(Named("Hearts").transform.position.x, 8.35f, 8.65f);
+        Assert.InRange(Named("Hearts").transform.position.y, 4.25f, 4.55f);
+        Assert.Equal(1, Time.timeScale);
         Assert.False(All<AttackerSpawner>()[0].isSpawning());
         Assert.False(All<EnemyGotThroughTrigger>()[0].enabled);
         Assert.Null(Named("Buttons"));
-        Assert.Equal(5, PlayerPrefs.GetInt("current level"));
+        Assert.Equal(14, PlayerPrefs.GetInt("current level"));
 
-        Play(5, Intro + "wait 60\npress Retry\nwait 2.1\n");
+        Play(14, lose + "press Retry\nwait 2.1\n");
         Assert.Null(Named("Level lost"));
         Assert.False(All<LevelController>()[0].levelStarted);
     }
@@ -119,8 +137,11 @@ public class LevelTests
         Assert.Equal(6, PlayerPrefs.GetInt("current level"));
         Assert.Equal(level.GetHumansDead(), PlayerPrefs.GetInt("attackers killed"));
 
-        Play(5, play + "wait 50\npress Next\nwait 2.1\n");
-        Assert.Equal(6, SceneManager.GetActiveScene().buildIndex);
+        // Next loads level 6; replaying level 3 from the menu keeps the progress.
+        log = Play(5, play + "wait 50\npress Next\nwait 2.1\nlook\nkey Escape\npress Menu\nwait 2.1\npress Play\npress Level 3\nwait 2.1\n");
+        Assert.Contains("scene 6 ", log);
+        Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
+        Assert.Equal(6, PlayerPrefs.GetInt("current level"));
     }
 
     [Fact]
@@ -142,8 +163,10 @@ public class LevelTests
         Assert.Equal(1, Time.timeScale);
         Assert.False(Named("Pause").GetComponent<Canvas>().enabled);
 
-        Play(5, Intro + "key Escape\npress Restart\nwait 0.1\n");
+        // Back returns to the pause menu; the restarted level's music keeps the stored volume.
+        Play(5, Intro + "key Escape\npress Options\nslide Music volume 0.3\npress Back\npress Restart\nwait 0.1\n");
         Assert.Equal(1, Time.timeScale);
         Assert.False(All<LevelController>()[0].levelStarted);
+        Assert.Equal(0.3f, All<AudioSource>().Single(s => s.clip.name == "level 5 intro").volume);
     }
 }

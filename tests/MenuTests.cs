@@ -22,7 +22,9 @@ public class MenuTests
 
         log = Play(5, "wait 0.5\nkey Escape\npress Menu\nwait 1\npress Play\nkey Escape\nwait 0.1\n");
         Assert.Null(Named("Level select"));
-        Play(5, "wait 0.5\nkey Escape\npress Menu\nwait 1\npress Play\npress Level 5\nwait 1.6\n");
+        // A hidden level's button takes no press.
+        log = Play(5, "wait 0.5\nkey Escape\npress Menu\nwait 1\npress Play\npress Level 7\nwait 1.6\nlook\npress Level 5\nwait 1.6\n");
+        Assert.Contains("scene 0 ", log);
         Assert.Equal(5, SceneManager.GetActiveScene().buildIndex);
     }
 
@@ -38,9 +40,11 @@ public class MenuTests
     [Fact]
     public void OptionsButtonShowsTheOptionsAndQuitEndsTheGame()
     {
-        string log = Play(0, "press Options\nwait 0.1\nlook\nkey Escape\npress Quit\nwait 5\n");
+        // Escape or Back closes the options; Back shows no pause menu here.
+        string log = Play(0, "press Options\nwait 0.1\nlook\nkey Escape\npress Options\npress Back\npress Quit\nwait 5\n");
         Assert.Contains("  OptionsMenu (0.00, 0.00): canvas on", log);
         Assert.False(Named("OptionsMenu").GetComponent<Canvas>().enabled);
+        Assert.False(Named("Pause").GetComponent<Canvas>().enabled);
         Assert.EndsWith("> press Quit\nsound: click\nquit\n", log);
     }
 

@@ -55,7 +55,7 @@ public class BridgeTests
     [Fact]
     public void HolesSwallowUnitsButAltarsBridgeThemAndHeroesGoAround()
     {
-        // Level 11 has holes at (5, 0.7) and (4, 2.5).
+        // Level 11 has holes at (5, 0.7), (4, 2.5) and (8, 0.7).
         string log = Play(11, Intro + "key Alpha2\nclick 5 0.7\nwait 2\n");
         Assert.Empty(All<Skelly>());
         Assert.Contains("achievement: ACH_DROPPED", log);
@@ -77,11 +77,12 @@ public class BridgeTests
     [Fact]
     public void ArchersStandCloserOnLane25()
     {
-        // The fourth wave sends ten archers into random lanes.
+        // The fourth wave sends ten archers into random lanes; the units in the two bottom lanes keep the level from
+        // being lost before it comes.
         Archer[] archers = null;
         for (int run = 0; run < 4 && (archers == null || !archers.Any(a => a.transform.position.y == 2.5f)); run++)
         {
-            Play(11, Intro + "wait 40.5\n");
+            Play(11, Intro + "key Alpha3\nclick 1 0.7\nkey Alpha2\nclick 1 1.3\nwait 5.1\nkey Alpha2\nclick 2 0.7\nwait 35.4\n");
             archers = All<Archer>();
         }
         Assert.Contains(archers, a => a.transform.position.y == 2.5f);

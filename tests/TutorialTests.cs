@@ -16,8 +16,10 @@ public class TutorialTests
     [Fact]
     public void Level1TeachesAltarsAndSkellysThenStartsTheLevel()
     {
-        // The skelly, placed after the level starts, stays locked against removal in build index 1.
-        Play(1, Steps(level1) + "rclick 3 1.9\nwait 0.1\n");
+        // The skelly, placed after the level starts, stays locked against removal in build index 1. The altar button
+        // takes a mouse click again once the tutorial is over.
+        string log = Play(1, Steps(level1) + "rclick 3 1.9\nwait 0.1\nclick 1.1 4.4\n");
+        Assert.Contains("sound: select", log.Substring(log.IndexOf("> click 1.1 4.4")));
         Assert.Null(Named("Tutorial manager"));
         Assert.True(All<LevelController>()[0].levelStarted);
         Assert.Equal(3, All<Altar>().Length);
@@ -58,6 +60,7 @@ public class TutorialTests
         Assert.True(All<LevelController>()[0].levelStarted);
         Assert.True(All<AttackerSpawner>()[0].enabled);
         Assert.False(All<TacticsWheelPopup>()[0].lvl3Tutorial);
+        Assert.Equal("Tutorial 3, step 14.", Text("Tutorial text"));
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 using static Game;
@@ -20,6 +21,13 @@ public class UnitTests
         Assert.Equal(2, level.GetHumansDead());
         Assert.Equal(0, level.GetBonesThrown());
         Assert.Contains("sound: humandie", log);
+
+        // Backline spiders land past x 7.4 and hit only there, not the dwarves striking their charmer.
+        log = Play(14, Intro + "key Alpha4\nclick 3 0.7\nwait 20.6\nlook\nwait 1.5\nlook\n");
+        var healths = log.Split("> look").Skip(1).Select(look =>
+            string.Join(",", Regex.Matches(look, @"Dwarf\(Clone\) \(3\.59, 0\.70\): attacker, health (\d+)").Select(m => m.Groups[1].Value))).ToArray();
+        Assert.Equal(2, healths[0].Split(',').Length);
+        Assert.Equal(healths[0], healths[1]);
 
         // Every arrow lands by a unit of the bottom lane, and one it touches is hurt.
         log = Play(14, Intro + "key Alpha2\nclick 1 0.7\nkey Alpha1\nclick 3 0.7\nwait 5.1\nkey Alpha1\nclick 2 0.7\nwait 5.1\nkey Alpha1\nclick 4 0.7\nwait 18\n");
@@ -59,10 +67,13 @@ public class UnitTests
     [Fact]
     public void EnemyWizardGrowsFiresAndRegrowsHisShield()
     {
-        // Level 11 opens with one enemy wizard along the bottom lane.
+        // Level 11 opens with one enemy wizard along the bottom lane. He reaches its hole at x 8 and casts there,
+        // short of where his own timer could stop him (x 8.15 at the most); his fired shields dodge the hole.
         string log = Play(11, Intro + "wait 26\n");
         var wizard = All<EnemyWizard>().Single();
         Assert.True(wizard.GetComponent<Animator>().GetBool("isAttacking"));
+        Assert.InRange(wizard.transform.position.x, 8.2f, 9f);
+        Assert.DoesNotContain("Exception", log);
         Assert.Contains("sound: wizardshield", log);
         var shields = All<MagicShield>();
         Assert.Contains(shields, s => s.transform.parent == null && s.transform.position.x < wizard.transform.position.x - 1.5f);
@@ -93,12 +104,16 @@ public class UnitTests
         Assert.Equal(1, Time.timeScale);
         Assert.All(All<DarkWizard>(), w => Assert.True(w.GetComponent<Animator>().GetBool("ice")));
 
-        // Frontline charmers on their lane; the enhanced altar of another lane shoots.
-        Play(13, Intro + "key Alpha5\nclick 3 1.3\nkey Alpha2\nclick 3 2.5\ndown 4 1.3\nwait 0.3\nmove 3.69 0.56\nwait 0.1\nup\nwait 1\n" +
+        // Frontline charmers on their lane; the enhanced altar of another lane shoots, the plain altar beside it
+        // does not, and the wheel closes.
+        Play(13, Intro + "key Alpha5\nclick 3 1.3\nkey Alpha1\nclick 2 2.5\nkey Alpha2\nclick 3 2.5\ndown 4 1.3\nwait 0.3\nmove 3.69 0.56\nwait 0.1\nup\nwait 1\n" +
             "down 4 2.5\nwait 0.3\nmove 4.31 1.76\nwait 0.1\nup\nwait 1\n");
         Assert.False(All<Charmer>()[0].GetBackline());
-        Assert.True(All<Altar>()[0].GetShooting());
-        Assert.True(All<Altar>()[0].GetComponent<Shooter>().enabled);
+        var enhanced = All<Altar>().Single(a => a.GetComponent<Shooter>());
+        Assert.True(enhanced.GetShooting());
+        Assert.True(enhanced.GetComponent<Shooter>().enabled);
+        Assert.False(All<Altar>().Single(a => a != enhanced).GetShooting());
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]

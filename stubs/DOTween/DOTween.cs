@@ -182,8 +182,9 @@ namespace DG.Tweening
         }
         public static Tweener DOShakePosition(this Camera target, float duration, float strength = 3, int vibrato = 10, float randomness = 90, bool fadeOut = true) =>
             DOTween.Shake(target.transform, duration, strength, fadeOut);
+        // The anchored position is in canvas pixels, 100 to a world unit here.
         public static Tweener DOShakeAnchorPos(this RectTransform target, float duration, float strength = 100, int vibrato = 10, float randomness = 90, bool snapping = false, bool fadeOut = true) =>
-            DOTween.Shake(target, duration, strength, fadeOut);
+            DOTween.Shake(target, duration, strength / 100, fadeOut);
     }
 
     public static class DOTweenModuleAudio

@@ -50,6 +50,7 @@ namespace UnityEngine.UI
             get => current;
             set
             {
+                value = System.Math.Clamp(value, 0f, 1f);
                 if (current == value) return;
                 current = value;
                 onValueChanged.Invoke(value);
