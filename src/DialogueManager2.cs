@@ -537,6 +537,7 @@ public class DialogueManager2 : MonoBehaviour
                 FindObjectOfType<LevelController>().startLevel();
                 dialogueBox.GetComponent<Animator>().SetBool("fadeOut", true);
                 Destroy(dialogueArrow);
+                Destroy(this.gameObject);
             }
         }
     }

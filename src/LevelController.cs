@@ -332,7 +332,10 @@ public class LevelController : MonoBehaviour
     StartCoroutine(LostLevel());
 
     if (FindObjectOfType<EndlessDirector>())
+    {
         levelTimer.GetComponent<GameTimer>().StopTimer();
+        FindObjectOfType<EndlessDirector>().levelLost = true;
+    }
   }
 
   /// <summary>

@@ -67,6 +67,14 @@ public class EndgameTests
         Assert.Equal(1, PlayerPrefs.GetInt("waves cleared"));
         Assert.Equal(timer.GetTime(), PlayerPrefs.GetFloat("time survived"));
         Assert.Equal(Text("Time"), Text("Time survived"));
+
+        // Lost in round 1 while two skellys fight on: the heroes they kill after the loss add no score. Runs are made
+        // until such a kill comes.
+        bool KilledAfterLoss() => Named("Level lost") != null && All<LevelController>()[0].GetHumansDead() > PlayerPrefs.GetInt("attackers killed");
+        for (int run = 0; run < 4 && (run == 0 || !KilledAfterLoss()); run++)
+            Play(18, Intro + "key Alpha2\nclick 1 1.9\nwait 5.1\nkey Alpha2\nclick 1 2.5\nwait 60\n");
+        Assert.True(KilledAfterLoss());
+        Assert.Equal(All<GameTimer>()[0].GetScore(), PlayerPrefs.GetInt("high score"));
     }
 
     [Fact]

@@ -43,10 +43,13 @@ public class TutorialTests
         string clicks = string.Concat(Enumerable.Repeat("click 5 3\n", 10));
         Play(2, Steps("wait 3", "click 5 3", "click 5 3", "wait 1") + clicks);
         Assert.Equal(2, All<DialogueManager2>()[0].GetTutorialStep());
-        Play(2, Steps("wait 3", "click 5 3", "click 5 3", "rclick 3 1.9", "wait 2.2", "click 5 3", "click 5 3") + clicks + "wait 1.1\n");
+        // Its last step starts the level once and ends the manager, so a hold on the level complete screen opens no wheel.
+        Play(2, Steps("wait 3", "click 5 3", "click 5 3", "rclick 3 1.9", "wait 2.2", "click 5 3", "click 5 3", "wait 50", "down 4 1.3", "wait 1"));
         Assert.Null(Named("tut1"));
         Assert.True(All<LevelController>()[0].levelStarted);
-        Assert.Null(Named("Tutorial box"));
+        Assert.Null(Named("Tutorial manager"));
+        Assert.NotNull(Named("Level complete"));
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
