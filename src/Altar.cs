@@ -67,9 +67,9 @@ public class Altar : MonoBehaviour
 
     IEnumerator Generate()
     {
-        // The flag is checked once per pass, so a pass that is already waiting still pays out its
-        // dread unless the coroutine is stopped.
-        while (!shooting)
+        // The flags are checked once per pass, so a pass that is already waiting still pays out its
+        // dread unless the coroutine is stopped. An altar stopped by stopGeneratingDread stays stopped.
+        while (!shooting && canGenerate)
         {
             float randTime = Random.Range(timeBetweenDread - 1, timeBetweenDread + 2);
             yield return new WaitForSeconds(randTime);

@@ -207,8 +207,8 @@ public class DefenderButton : MonoBehaviour
     {
         checkDreadSituation();
 
-        // The hotkey skips the pause check that OnMouseDown makes.
-        if (Input.GetKeyDown(keyc)) 
+        // The hotkey makes the same pause check as OnMouseDown.
+        if (Input.GetKeyDown(keyc) && !pause.isPaused) 
         {
             SelectButton();
         }

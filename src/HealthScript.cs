@@ -12,6 +12,7 @@ public class HealthScript : MonoBehaviour
     private AudioManager audioManager;
     private FlashWhite flasher;
     private LevelController lc;
+    private bool died;
 
     [SerializeField] private int health = 100;
     [SerializeField] private int maxHealth = 100;
@@ -79,7 +80,7 @@ public class HealthScript : MonoBehaviour
         {
             lc.AddDamageTaken(damage);
         }
-        // Health is clamped at 0. Die runs on every hit that leaves it at or below zero.
+        // Health is clamped at 0. Die runs on the hit that leaves it at or below zero.
         health = health - damage;
         if (health <= 0)
         {
@@ -90,6 +91,9 @@ public class HealthScript : MonoBehaviour
 
     public void Die()
     {
+        // A unit dies once, though another hit or a kill-all may reach it before it is gone.
+        if (died) { return; }
+        died = true;
         if (GetComponent<Attacker>() && gameObject.tag != "shield")
         {
             lc.AddHumanDied();

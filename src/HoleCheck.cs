@@ -66,7 +66,8 @@ public class HoleCheck : MonoBehaviour
         // The 1.5 s wait outlasts the 1.25 s fall. 900 damage is meant to finish the unit through
         // the normal death path.
         yield return new WaitForSeconds(1.5f);
-        FindObjectOfType<SteamAchievements>().IncreaseDroppedOff();
+        if (FindObjectOfType<SteamAchievements>())
+            FindObjectOfType<SteamAchievements>().IncreaseDroppedOff();
         GetComponent<HealthScript>().DoDamage(900);
     }
 

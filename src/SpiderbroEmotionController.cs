@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Swaps the boss between sad, angry and normal sprites and plays matching sounds. Each frame it
-/// compares the dialogue manager's counts against the inspector thresholds.
+/// Swaps the boss between sad, angry and normal sprites and plays matching sounds. Each frame a
+/// count changes it compares the dialogue manager's counts against the inspector thresholds.
 /// </summary>
 public class SpiderbroEmotionController : MonoBehaviour
 {
@@ -45,6 +45,8 @@ public class SpiderbroEmotionController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // Acts only on a frame where a count changes, so each sound starts once and plays through.
+        if (sentencesCount == dm.GetSentencesCount() && triggersCount == dm.GetExtraTriggerCount()) { return; }
         sentencesCount = dm.GetSentencesCount();
         triggersCount = dm.GetExtraTriggerCount();
 
@@ -65,8 +67,7 @@ public class SpiderbroEmotionController : MonoBehaviour
             {
                 SpiderAngry.SetActive(true);
                 SpiderSad.SetActive(false);
-                // Stops the delayed angry sound from restarting on every frame the count stays
-                // here. The flag is never reset, so this plays once per component.
+                // The flag is never reset, so the delayed angry sound plays once per component.
                 if (!playedSound) {
                     StartCoroutine(PlayAngryWithDelay(0.33f));
                     playedSound = true;

@@ -48,7 +48,8 @@ public class TooltipScript : MonoBehaviour
     public void CutSceneStarted()
     {
         cutscene = true;
-        tooltip.GetComponentInChildren<Animator>().SetTrigger("exit");
+        // The tooltip is inactive while hidden, so the lookup takes inactive objects too.
+        tooltip.GetComponentInChildren<Animator>(true).SetTrigger("exit");
         tooltip.SetActive(false);
 
     }

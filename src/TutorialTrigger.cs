@@ -17,8 +17,8 @@ public class TutorialTrigger : MonoBehaviour
 
 
         // A click advances at any step below 5, but the Alpha2 hotkey only advances at step 4.
-        // Both also require canDrop.
-        if (isSkellybutton && dialMan.GetTutorialStep() < 5 && GetComponent<DefenderButton>().canDrop)
+        // Both also require canDrop. A click at step 0 advances once, by the check above.
+        else if (isSkellybutton && dialMan.GetTutorialStep() < 5 && GetComponent<DefenderButton>().canDrop)
         {
             dialMan.AdvanceTutorial();
         }

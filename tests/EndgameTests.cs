@@ -17,8 +17,9 @@ public class EndgameTests
         string play = Intro + "key Alpha2\nclick 1 1.9\nkey Alpha2\nclick 1 0.7\nwait 5.1\nkey Alpha2\nclick 2 0.7\nwait 58\n";
         string log = Play(17, play + "move 8.5 4.4\nwait 7\n");
         var level = All<LevelController>()[0];
-        Assert.True(level.beanCounter >= 3);
+        Assert.Equal(3, level.beanCounter);
         Assert.Equal("3", Count(log, "sound: beanhurt"));
+        Assert.Equal("3", Count(log, "sound: die"));
         Assert.True(level.levelIsComplete);
         Assert.Contains("sound: beanexplode", log);
         Assert.NotNull(Named("Ending"));

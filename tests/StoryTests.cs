@@ -14,7 +14,8 @@ public class StoryTests
     {
         Assert.Contains("sound: elvenlips", Story(1));
         Assert.Contains("sound: fanfare01", Story(2));
-        Story(4);
+        // Each sound plays once while its count stays for a second.
+        Assert.Single(Story(4, "wait 1\n").Split('\n'), l => l == "sound: spidersad");
         Assert.Equal("Elven Lips", Text("Speaker"));
         Story(5);
         Assert.True(Named("Spiderbro sad").activeSelf);
@@ -23,7 +24,7 @@ public class StoryTests
         Assert.Null(Named("Portrait"));
         Story(9);
         Assert.Equal("Stanley Muskyweb", Text("Speaker"));
-        Assert.Contains("sound: spidernormal", Story(10));
+        Assert.Single(Story(10, "wait 1\n").Split('\n'), l => l == "sound: spidernormal");
         Assert.Null(Named("Spiderbro angry"));
     }
 

@@ -108,7 +108,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)components.FirstOrDefault(c => c is T);
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         /// <summary>The object itself is searched whether active or not, its children only while active.</summary>
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
             transform.Hierarchy().Where(t => includeInactive || t == transform || t.gameObject.activeInHierarchy)
