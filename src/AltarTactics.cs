@@ -53,13 +53,13 @@ public class AltarTactics : MonoBehaviour
 
     }
 
-    void SwitchAllLaneStates(bool newBackline)
+    void SwitchAllLaneStates(bool shoot)
     {
-        lane1altarShoot = newBackline;
-        lane2altarShoot = newBackline;
-        lane3altarShoot = newBackline;
-        lane4altarShoot = newBackline;
-        lane5altarShoot = newBackline;
+        lane1altarShoot = shoot;
+        lane2altarShoot = shoot;
+        lane3altarShoot = shoot;
+        lane4altarShoot = shoot;
+        lane5altarShoot = shoot;
     }
 
     // toggles the altar shooting to be "set"

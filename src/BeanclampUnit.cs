@@ -164,11 +164,11 @@ public class BeanclampUnit : MonoBehaviour
     {
         // Offsets the explosion from -1 to 0.4 on x and 0.2 to 1 on y, which biases it toward the
         // unit's left and upper side.
-        var pos1 = new Vector2(transform.position.x + UnityEngine.Random.Range(-1f, .4f), transform.position.y + UnityEngine.Random.Range(.2f, 1f));
+        var pos = new Vector2(transform.position.x + UnityEngine.Random.Range(-1f, .4f), transform.position.y + UnityEngine.Random.Range(.2f, 1f));
         // Changes the pitch before Play so every hit sounds slightly different.
         am.ChangePitch(hitSFX, UnityEngine.Random.Range(.8f, 1.2f));
         am.Play(hitSFX);
-        Instantiate(hitPFX, pos1, Quaternion.identity);
+        Instantiate(hitPFX, pos, Quaternion.identity);
     }
 
     public void VoiceCommand()

@@ -60,8 +60,8 @@ public class BigBoi : MonoBehaviour
         }
     }
 
-    public void ChangeCanAttack(bool ye)
+    public void ChangeCanAttack(bool allowed)
     {
-        canAttack = ye;
+        canAttack = allowed;
     }
 }

@@ -52,8 +52,8 @@ public class Dwarf : MonoBehaviour
         }
     }
 
-    public void ChangeCanAttack(bool ye)
+    public void ChangeCanAttack(bool allowed)
     {
-        canAttack = ye;
+        canAttack = allowed;
     }
 }

@@ -115,9 +115,9 @@ public class FlashWhite : MonoBehaviour
 
     }
 
-    public void ChangeFlashAllowed(bool yes)
+    public void ChangeFlashAllowed(bool allowed)
     {
-        flashAllowed = yes;
+        flashAllowed = allowed;
     }
 
     public void SetEpilepsy(bool value)

@@ -32,12 +32,12 @@ public class GameTimer : MonoBehaviour
     {
         if (endlessMode == false)
         {
-            AttackSpawnerDirector attacker = FindObjectOfType<AttackSpawnerDirector>();
-            levelTime = attacker.GetWaveTimes();
+            AttackSpawnerDirector director = FindObjectOfType<AttackSpawnerDirector>();
+            levelTime = director.GetWaveTimes();
             // The slider starts running three seconds before the first wave time. For example, a
             // first wave at 10 gives a wait of 7, and total wave times of 60 become a levelTime of
             // 53.
-            WaitBeforeFirstWave = attacker.GetFirstWaveTime() - 3;
+            WaitBeforeFirstWave = director.GetFirstWaveTime() - 3;
 
             levelTime -= WaitBeforeFirstWave;
             StartCoroutine(WaitUntilFirstWave());

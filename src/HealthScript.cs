@@ -33,8 +33,8 @@ public class HealthScript : MonoBehaviour
     {
         if (gameObject.tag == "Defender")
         {
-            Vector2 something = new Vector2(transform.position.x + Random.Range(-0.2f, 0.2f), transform.position.y + Random.Range(0.2f, 0.6f));
-            Instantiate(getHitEffect, something, Quaternion.identity);
+            Vector2 hitPosition = new Vector2(transform.position.x + Random.Range(-0.2f, 0.2f), transform.position.y + Random.Range(0.2f, 0.6f));
+            Instantiate(getHitEffect, hitPosition, Quaternion.identity);
         }
         if (GetComponent<Charmer>())
         {

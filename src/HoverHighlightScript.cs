@@ -29,15 +29,15 @@ public class HoverHighlightScript : MonoBehaviour
         
     }
 
-    public void ChangeSprite(Defender GO)
+    public void ChangeSprite(Defender defender)
     {
-        defenderPrefab.GetComponent<SpriteRenderer>().sprite = GO.GetComponentInChildren<SpriteRenderer>().sprite;
+        defenderPrefab.GetComponent<SpriteRenderer>().sprite = defender.GetComponentInChildren<SpriteRenderer>().sprite;
     }
 
     Vector2 GetSquareClicked()
     {
-        Vector2 worldPos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
-        Vector2 rawWorldPos = Camera.main.ScreenToWorldPoint(worldPos);
+        Vector2 mousePos = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+        Vector2 rawWorldPos = Camera.main.ScreenToWorldPoint(mousePos);
         Vector2 snappedPos = SnapToGrid(rawWorldPos);
 
         return snappedPos;

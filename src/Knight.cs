@@ -72,8 +72,8 @@ public class Knight : MonoBehaviour
         FindObjectOfType<AudioManager>().ChangePitch(walkSound, Random.Range(0.9f, 1.2f));
     }
 
-    public void ChangeCanAttack(bool ye)
+    public void ChangeCanAttack(bool allowed)
     {
-        canAttack = ye;
+        canAttack = allowed;
     }
 }

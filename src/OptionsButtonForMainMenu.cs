@@ -7,10 +7,10 @@ public class OptionsButtonForMainMenu : MonoBehaviour
     {
         var button = GetComponent<Button>();
         // The options menu is looked up on every click, not cached.
-        button.onClick.AddListener(kullu);
+        button.onClick.AddListener(ToggleOptions);
     }
 
-    private void kullu()
+    private void ToggleOptions()
     {
         FindObjectOfType<PauseMenuScript>().OptionsToggle();
     }

@@ -150,9 +150,9 @@ public class TacticsWheelPopup : MonoBehaviour
     /// <summary>
     /// The timer starts whatever the argument is.
     /// </summary>
-    public void ExitFinished(bool boolean)
+    public void ExitFinished(bool finished)
     {
-        exitFinished = boolean;
+        exitFinished = finished;
         StartCoroutine(FinishExitTimer());
     }
 
@@ -234,7 +234,7 @@ public class TacticsWheelPopup : MonoBehaviour
     public void SetTactic(int number)
     {
         // Uses the position from the start of the press, not the current mouse position.
-        Vector2 squareClicked1 = SnapToGrid(squareClicked);
+        Vector2 lanePos = SnapToGrid(squareClicked);
         selectedTacticNumber = number;
 
         if(number == 0)
@@ -247,7 +247,7 @@ public class TacticsWheelPopup : MonoBehaviour
             }
             else
             {
-                FindObjectOfType<SkellyTacticsButton>().SetBoneLow(squareClicked1, true);
+                FindObjectOfType<SkellyTacticsButton>().SetBoneLow(lanePos, true);
             }
         }
 
@@ -261,7 +261,7 @@ public class TacticsWheelPopup : MonoBehaviour
             }
             else
             {
-                FindObjectOfType<SkellyTacticsButton>().SetBoneLow(squareClicked1, false);
+                FindObjectOfType<SkellyTacticsButton>().SetBoneLow(lanePos, false);
             }
         }
 
@@ -275,7 +275,7 @@ public class TacticsWheelPopup : MonoBehaviour
             }
             else
             {
-                FindObjectOfType<DarkWizButton>().SetIce(squareClicked1, true);
+                FindObjectOfType<DarkWizButton>().SetIce(lanePos, true);
             }
         }
 
@@ -289,7 +289,7 @@ public class TacticsWheelPopup : MonoBehaviour
             }
             else
             {
-                FindObjectOfType<DarkWizButton>().SetIce(squareClicked1, false);
+                FindObjectOfType<DarkWizButton>().SetIce(lanePos, false);
             }
         }
 
@@ -304,7 +304,7 @@ public class TacticsWheelPopup : MonoBehaviour
             }
             else
             {
-                FindObjectOfType<CharmerTacticsSwitcher>().SetBackline(squareClicked1, true);
+                FindObjectOfType<CharmerTacticsSwitcher>().SetBackline(lanePos, true);
             }
         }
         if (number == 5)
@@ -318,7 +318,7 @@ public class TacticsWheelPopup : MonoBehaviour
             }
             else
             {
-                FindObjectOfType<CharmerTacticsSwitcher>().SetBackline(squareClicked1, false);
+                FindObjectOfType<CharmerTacticsSwitcher>().SetBackline(lanePos, false);
             }
         }
 
@@ -332,7 +332,7 @@ public class TacticsWheelPopup : MonoBehaviour
             }
             else
             {
-                FindObjectOfType<AltarTactics>().SetAltarShoot(squareClicked1, true);
+                FindObjectOfType<AltarTactics>().SetAltarShoot(lanePos, true);
             }
         }
         if(number == 7)
@@ -345,7 +345,7 @@ public class TacticsWheelPopup : MonoBehaviour
             }
             else
             {
-                FindObjectOfType<AltarTactics>().SetAltarShoot(squareClicked1, false);
+                FindObjectOfType<AltarTactics>().SetAltarShoot(lanePos, false);
             }
         }
     }
