@@ -47,7 +47,6 @@ public class CapacityDisplay : MonoBehaviour
         {
             am.Play("dungscream03");
             StartCoroutine(FlashRed());
-            heart1.GetComponent<SpriteRenderer>();
             heart1.SetBool("dead", true);
         }
     }

@@ -55,8 +55,7 @@ public class Charmer : MonoBehaviour
     public void PlayShootSound()
     {
         // Always uses variant 1 of the shoot sound, with only its pitch varied.
-        var ran = 1;
-        pitchHolder = shootSound + ran;
+        pitchHolder = shootSound + 1;
         am.ChangePitch(pitchHolder, UnityEngine.Random.Range(0.8f, 1.15f));
         am.Play(pitchHolder);
     }

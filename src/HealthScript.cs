@@ -199,7 +199,7 @@ public class HealthScript : MonoBehaviour
     {
         // Without a death effect, the Altar spawn-time and sound below are skipped as well.
         if (!deathEffect) {return;}
-        GameObject deathDust = Instantiate(deathEffect, new Vector2(this.transform.position.x, this.transform.position.y + .35f), Quaternion.identity);
+        Instantiate(deathEffect, new Vector2(this.transform.position.x, this.transform.position.y + .35f), Quaternion.identity);
 
         if (GetComponent<Altar>())
         {

@@ -300,8 +300,7 @@ public class LevelController : MonoBehaviour
   /// </summary>
   public void QuitToMenu()
   {
-    int b = -currentSceneIndex;
-    StartCoroutine(NextLevel(b));
+    StartCoroutine(NextLevel(-currentSceneIndex));
   }
 
   /// <summary>

@@ -25,8 +25,6 @@ public class LevelLostScript : MonoBehaviour
 
   private string GenerateRandomLoseMessage()
   {
-    string temp;
-
     // Random.Range with ints excludes the upper bound, so every index is valid. An empty array
     // would still throw.
     int firstPartIndex = Random.Range(0, adjectives.Length);
@@ -34,9 +32,7 @@ public class LevelLostScript : MonoBehaviour
 
     // Builds "the <adjective> <alwaysSamePart><filler>". No space is added before filler, so
     // filler must supply its own.
-    temp = "the " + adjectives[firstPartIndex] + " " + alwaysSamePart + filler[secondPartIndex];
-
-    return temp;
+    return "the " + adjectives[firstPartIndex] + " " + alwaysSamePart + filler[secondPartIndex];
   }
 
   // Start is called before the first frame update

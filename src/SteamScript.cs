@@ -10,9 +10,7 @@ public class SteamScript : MonoBehaviour
         // The name is fetched and logged only when SteamManager has initialized.
         if(SteamManager.Initialized)
         {
-            string name = SteamFriends.GetPersonaName();
-
-            Debug.Log(name);
+            Debug.Log(SteamFriends.GetPersonaName());
         }
     }
 

@@ -447,7 +447,6 @@ public class TacticsWheelPopup : MonoBehaviour
 
         if(lvl3Tutorial)
         {
-            DialogueManager2 dm = FindObjectOfType<DialogueManager2>();
             // Tutorial step 1 advances the first time the wheel opens.
             if (dm.GetTutorialStep() == 1)
             {
