@@ -68,7 +68,8 @@ public class Altar : MonoBehaviour
     IEnumerator Generate()
     {
         // The flags are checked once per pass, so a pass that is already waiting still pays out its
-        // dread unless the coroutine is stopped. An altar stopped by stopGeneratingDread stays stopped.
+        // dread unless the coroutine is stopped. An altar stopped by stopGeneratingDread stays
+        // stopped.
         while (!shooting && canGenerate)
         {
             float randTime = Random.Range(timeBetweenDread - 1, timeBetweenDread + 2);

@@ -3,8 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Swaps the boss between sad, angry and normal sprites and plays matching sounds. Each frame a
-/// count changes it compares the dialogue manager's counts against the inspector thresholds.
+/// Swaps the boss between sad, angry and normal sprites and plays matching sounds. On each frame
+/// where a count changes, it compares the dialogue manager's counts against the inspector
+/// thresholds.
 /// </summary>
 public class SpiderbroEmotionController : MonoBehaviour
 {
